@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PSD_AlignCenter : MonoBehaviour {
+
+	public UIWidget[] all;
+}

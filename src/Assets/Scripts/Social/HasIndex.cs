@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HasIndex : MonoBehaviour
+{
+	public int index = -1;
+}
