@@ -54,7 +54,7 @@ public class VisualAchievement : MonoBehaviour {
 
 	private void AcquirePercent() {
 		if (percent==null)
-			percent=Memory.Get<int>("achiev_"+index, 0);
+			percent=Memory.Get("achiev_"+index, 0);
 	}
 
 	UILabel lbl_name, lbl_description, lbl_percentage;

@@ -59,7 +59,7 @@ public class Achievements : MonoBehaviour
 	{
 		foreach (var visual in allAchievements)
 		{
-			visual.CheckNow();
+			visual.OnSignIn();
 			yield return new WaitForSeconds(4);
 		}
 	}
@@ -200,11 +200,11 @@ public class Achievements : MonoBehaviour
 			nb_2players.Do((x) => visual.percentage = x);
 		}
 		{
-			var visual = MakeAchievement("10_2p", "YOUR_ANDROID_ACHIEVEMENT_ID_11", "9");
+			var visual = MakeAchievement("10_2p", "YOUR_ANDROID_ACHIEVEMENT_ID_11", "10");
 			nb_2players.Do((x) => visual.percentage = x / 10f);
 		}
 		{
-			var visual = MakeAchievement("50_2p", "YOUR_ANDROID_ACHIEVEMENT_ID_12", "9");
+			var visual = MakeAchievement("50_2p", "YOUR_ANDROID_ACHIEVEMENT_ID_12", "11");
 			nb_2players.Do((x) => visual.percentage = x / 50f);
 		}
 		{
@@ -326,7 +326,7 @@ public class Achievements : MonoBehaviour
 		visual.translation = textID;
 		if(ios != null)	{
 			visual.achievID = new PluginProps.Achievement();
-			visual.achievID.idIOS = "YOUR_IOS_ACHIEVEMENT_ID_PREFIX" + ios;
+			visual.achievID.idIOS = D.package_name + ".Achiev" + ios;
 			visual.achievID.idAndroid = android;
 			D.Plugin.listAchievements.Add(visual.achievID);
 		}

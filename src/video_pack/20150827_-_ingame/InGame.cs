@@ -84,15 +84,15 @@ public class InGame: Stage {
          found_targets = new List<GameObject>();
          toFind = new List<GameObject>();
 
-         cam = Get<Camera>(gameObject, "Camera");
-      GameObject Lp = Find<Panel>(gameObject, "Left").gameObject;
-      GameObject Rp = Find<Panel>(gameObject, "Right").gameObject;
+         cam = SuckLess.Get<Camera>(gameObject, "Camera");
+      GameObject Lp = SuckLess.Find<Panel>(gameObject, "Left").gameObject;
+      GameObject Rp = SuckLess.Find<Panel>(gameObject, "Right").gameObject;
 
       DeleteAll(Lp);
       DeleteAll(Rp);
 
-      lpsd = Get<PSD_Import>(Lp.gameObject, "Contents");
-      rpsd = Get<PSD_Import>(Rp.gameObject, "Contents");
+      lpsd = SuckLess.Get<PSD_Import>(Lp.gameObject, "Contents");
+      rpsd = SuckLess.Get<PSD_Import>(Rp.gameObject, "Contents");
 
       lpsd.Static = true;
       rpsd.Static = true;
@@ -248,17 +248,17 @@ public class InGame: Stage {
 
 
    void Hide(GameObject g) {
-      UISprite a = Get<UISprite>(g);
+      UISprite a = SuckLess.Get<UISprite>(g);
       a.color = new Color(0,0,0,0);
-      PSD_Layer p = Get<PSD_Layer>(g);
+      PSD_Layer p = SuckLess.Get<PSD_Layer>(g);
       p.is_visible = false;
       
       }
 
    public bool NotPlaying { get { return won || timeover || transition; } }
    public bool MakeAnim(bool s) {
-      GameObject l = Find<Panel>(gameObject, "Left").gameObject;
-      GameObject r = Find<Panel>(gameObject, "Right").gameObject;
+      GameObject l = SuckLess.Find<Panel>(gameObject, "Left").gameObject;
+      GameObject r = SuckLess.Find<Panel>(gameObject, "Right").gameObject;
       return MakeAnim(s, l, r);
       }
    public bool transition;
@@ -268,11 +268,11 @@ public class InGame: Stage {
       transition = true;
       {
       float tl = ANIM_TIME;
-      Panel to_react = Get<Panel>(left);
+      Panel to_react = SuckLess.Get<Panel>(left);
       to_react.enabled = false;
-      Tween ct = Add<Tween>(left);
+      Tween ct = SuckLess.Add<Tween>(left);
       Vector3 to = to_react.localPosition;
-      Vector3 from = to + InvY(Size(left));
+      Vector3 from = to + SuckLess.InvY(SuckLess.Size(left));
       if (swap) {
          Vector3 tmp = to; to = from; from = tmp;
          }
@@ -281,7 +281,7 @@ public class InGame: Stage {
          dt = 1f - dt;
          dt *= dt;
          dt = 1f - dt;
-         left.transform.localPosition = Lerp(from, dt, to);
+         left.transform.localPosition = SuckLess.Lerp(from, dt, to);
          };
       if (!swap)
          ct.OnFinish += () => to_react.enabled = true;
@@ -290,11 +290,11 @@ public class InGame: Stage {
       }
       {
       float tl = ANIM_TIME;
-      Panel to_react = Get<Panel>(right);
+      Panel to_react = SuckLess.Get<Panel>(right);
       to_react.enabled = false;
-      Tween ct = Add<Tween>(right);
+      Tween ct = SuckLess.Add<Tween>(right);
       Vector3 to = to_react.localPosition;
-      Vector3 from = to - Size(right);
+      Vector3 from = to - SuckLess.Size(right);
       if (swap) {
          Vector3 tmp = to; to = from; from = tmp;
          }
@@ -304,7 +304,7 @@ public class InGame: Stage {
          dt = 1f - dt;
          dt *= dt;
          dt = 1f - dt;
-         right.transform.localPosition = Lerp(from, dt, to);
+         right.transform.localPosition = SuckLess.Lerp(from, dt, to);
          };
       if (!swap)
          ct.OnFinish += () => to_react.enabled = true;
@@ -327,7 +327,7 @@ public class InGame: Stage {
          return;
 
       PSD_Import[] bs = new PSD_Import[] { lpsd, rpsd };
-      bool i = Get<Panel>(g).side;
+      bool i = SuckLess.Get<Panel>(g).side;
       int k = i ? 0 : 1;
       PSD_Import not_g = bs[1 - k];
 
@@ -361,7 +361,7 @@ public class InGame: Stage {
       }
 
    public static float DistanceWith(Vector3 pos, Transform t) {
-      UISprite sp2 = Get<UISprite>(t.gameObject);
+      UISprite sp2 = SuckLess.Get<UISprite>(t.gameObject);
       float hw = 0.5f * sp2.width;
       float hh = 0.5f * sp2.height;
 
@@ -395,7 +395,7 @@ public class InGame: Stage {
 
       GameObject[] wins = new GameObject[] {Instantiate(prefab_error), Instantiate(prefab_error)};
       PSD_Import[] bs = new PSD_Import[] { lpsd, rpsd };
-      bool i = Get<Panel>(g).side;
+      bool i = SuckLess.Get<Panel>(g).side;
       int k = i ? 0 : 1;
       PSD_Import not_g = bs[1 - k];
 
@@ -415,17 +415,17 @@ public class InGame: Stage {
 
          win.transform.localPosition = new Vector3(ip.x,ip.y,-100);
          win.transform.parent = pa.parent;
-         Get<UISprite>(win).depth = 100;
-         Tween t1 = Add<Tween>(win);
+         SuckLess.Get<UISprite>(win).depth = 100;
+         Tween t1 = SuckLess.Add<Tween>(win);
          t1.Length = 0.5f;
          t1.Run += (dt) => {
             dt = 2f - dt;
             win.transform.localScale = new Vector3(dt, dt, 1);
             };
          t1.OnFinish += () => {
-            Tween y = Add<Tween>(win);
+            Tween y = SuckLess.Add<Tween>(win);
             y.Length = 2;
-            y.Run += (dt) => Get<UISprite>(win).alpha = 1 - dt;
+            y.Run += (dt) => SuckLess.Get<UISprite>(win).alpha = 1 - dt;
             
             };
          }
@@ -442,7 +442,7 @@ public class InGame: Stage {
       if (found_targets.Contains(g))
          return;
 
-      Add<Vibrant>(g);
+      SuckLess.Add<Vibrant>(g);
 
       if (!cheated && g.name == current_level.special_spot_name)
          current_level.special_spot.Value++;
@@ -468,8 +468,8 @@ public class InGame: Stage {
             }
          }
 
-      Get<UISprite>(wins[0]).spriteName = red;
-      Get<UISprite>(wins[1]).spriteName = blue;
+      SuckLess.Get<UISprite>(wins[0]).spriteName = red;
+      SuckLess.Get<UISprite>(wins[1]).spriteName = blue;
 
       for (int q = 0; q < wins.Length; q++) {
          GameObject win = wins[q];
@@ -477,7 +477,7 @@ public class InGame: Stage {
          win.transform.parent = bs[q%2].transform;
          win.transform.localScale = new Vector3(1, 1, 1);
 
-         UISprite e = Get<UISprite>(g);
+         UISprite e = SuckLess.Get<UISprite>(g);
          Vector3 p = g.transform.localPosition;
          p += new Vector3(e.width / 2, -e.height / 2, -100);
          win.transform.localPosition = p;
@@ -496,7 +496,7 @@ public class InGame: Stage {
             }
 
          win.transform.localScale = new Vector3(1, 1, 1);
-         Tween t1 = Add<Tween>(win);
+         Tween t1 = SuckLess.Add<Tween>(win);
          t1.Length = 0.5f;
          t1.Run += (dt) => {
             dt = 3f - 2f * dt;
@@ -513,7 +513,7 @@ public class InGame: Stage {
          Extend_Sound.P(MakeSound.I.find[c]);
 
          // Store the color of the click sound.
-         UISprite sp2 = Get<UISprite>(g);
+         UISprite sp2 = SuckLess.Get<UISprite>(g);
          current_level.Found(sp2.spriteName);
 
          }
@@ -623,10 +623,10 @@ public class InGame: Stage {
       if (Automata.I.popup != null)
          return;
 
-      if (Get<Camera>(gameObject, "Camera").cullingMask == 0)
+      if (SuckLess.Get<Camera>(gameObject, "Camera").cullingMask == 0)
          return;
 
-      Find<RunClick>(HUD.I.gameObject, "BTN Pause").OnClick();
+      SuckLess.Find<RunClick>(HUD.I.gameObject, "BTN Pause").OnClick();
       }
    public void HasDifference(int lvl, string name) {
       name = "Spots_" + name;

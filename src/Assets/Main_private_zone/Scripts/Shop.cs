@@ -114,7 +114,7 @@ public class Shop : MonoBehaviour {
 			.NoSound()
 			.Run += delegate() {
 			if(slideshowPack.current == 0) {
-				InAppManager.Instance.BuyInApp("com.example.game.std.imageall001");
+				InAppManager.Instance.BuyInApp(InAppManager.pack001);
 			}
 			else if(slideshowPack.current >= 1) {
 				int index = (slideshowPack.current < (int)Automata.I.popupPromo.currentGame) ? slideshowPack.current : slideshowPack.current+1;

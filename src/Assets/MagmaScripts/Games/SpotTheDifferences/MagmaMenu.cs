@@ -172,6 +172,7 @@ public class MagmaMenu : MonoBehaviour
 		btn_googleplus = GameObject.Find("BTN Google+").GetComponent<ButtonSprite>();
 		btn_googleplusDC = GameObject.Find("BTN Google+ DC").GetComponent<ButtonSprite>();
 		MyEventHandler.eventGameServices_onSignInSucceeded += SwitchGameServices_States;
+		MyEventHandler.eventGameServices_onSignInSucceeded += Achievements.I.OnSignIn;
 		MyEventHandler.eventGameServices_onSignInCanceled += SwitchGameServices_States;
 		MyEventHandler.eventGameServices_onSignInFailed += SwitchGameServices_States;
 		MyEventHandler.onAchievmentsSync += OnAchievementsSync;

@@ -1,0 +1,5 @@
+public enum GameMode
+{
+	GAME_MODE_CLASSIC = MagmaMenu.MODE_CLASSIC,
+	GAME_MODE_ULTRA_TIME = MagmaMenu.MODE_FAST
+}
