@@ -17,7 +17,6 @@ public static class SpotScene
 
 	static Transform P;      // where the helpers put what they make
 	static UIAtlas atlas;
-	static Transform pack;   // the shop's "Slideshow Pack": its Image 2 and 3 show the promo
 
 	public static readonly string[] LayerNames = { "InGame", "HUD", "Home", "GoodJob Classic", "GoodJob HardSpot", "GoodJob TwoPlayers",
 		"EndGame", "Pause", "Quit", "Settings", "About", "Mode", "Shop", "Private Zone", "Changelog", "GooglePlus", "Alert", "Promo", "UnityAds", "Banner" };
@@ -26,13 +25,25 @@ public static class SpotScene
 	{
 		for (int i = 0; i < LayerNames.Length; i++) Engine.Layers[L_InGame + i] = LayerNames[i];
 		new GameObject("CoroutineManager").AddComponent<EmptyBehaviour>();
+		// The plugin's product list, as its scene object would be set up: the pack, then an item per image.
+		List<PluginProps.InAppItem> items = PluginScript.Instance.listInApp;
+		if (items.Count == 0)
+		{
+			items.Add(new PluginProps.InAppItem { identifier = InAppManager.pack001, price = "" });
+			string levels = ((TextAsset)Resources.Load("Levels/levels", typeof(TextAsset))).text;
+			for (int i = 0; i < levels.Trim().Split('\n').Length; i++)
+				items.Add(new PluginProps.InAppItem { identifier = "com.renrivan.game.std.image" + (i + 1).ToString("000"), price = "" });
+		}
 		GameObject main = new GameObject("Main");
 		main.SetActive(false);
 		main.transform.localScale = Vector3.one * (2f / H);
 		main.AddComponent<UIRoot>().activeHeight = H;
 		main.AddComponent<SpotUI>();
 		main.AddComponent<Main>();
+		P = main.transform;
+		PromoSpot ps = BuildPromo();   // before Automata: its Start (TweenPosition) runs before Automata.Start shows it
 		Automata a = main.AddComponent<Automata>();
+		a.popupPromo = ps;
 		a.is_BrazilMode = brazil;
 		a.usePromo = promo;
 		a.fond = Tex("fond");
@@ -478,17 +489,18 @@ public static class SpotScene
 		Label("LBL Coins", "0 coins", 433, 20, 200, 40);
 		Button("BTN Shop Images", "shop_tab_images", 283, 80, 200, 60);
 		Button("BTN Shop Pack", "shop_tab_pack", 583, 80, 200, 60);
-		Show("Slideshow", "shop_image_frame", 80, 160, 460, 300).gameObject.AddComponent<ShopList>();
-		pack = Show("Slideshow Pack", "shop_pack_frame", 80, 160, 460, 300).transform;
+		Show("Slideshow", "shop_image_frame", 70, 160, 430, 300).gameObject.AddComponent<ShopList>();
+		Transform pack = Show("Slideshow Pack", "shop_pack_frame", 70, 160, 430, 300).transform;
 		In(pack.gameObject, () =>
 		{
 			for (int i = 1; i <= 3; i++)
-				Plain<UITexture>("Image " + i, 80, 160, 460, 300, 4 - i).mainTexture = Tex(i == 1 ? "shop_pack_all" : "shop_promo_" + i);
+				Plain<UITexture>("Image " + i, 70, 160, 430, 300, 4 - i).mainTexture = Tex(i == 1 ? "shop_pack_all" : "shop_promo_" + i);
 		});
-		Button("BTN Shop Prev", "shop_btn_prev", 20, 270, 50, 80);
-		Button("BTN Shop Next", "shop_btn_next", 550, 270, 50, 80);
-		Label("lbl_image_ident", "", 230, 470, 160, 40);
-		Label("lbl_comingsoon", "comingsoon", 160, 280, 300, 50, "comingsoon");
+		Automata.I.popupPromo.shopPromo = new[] { pack.Find("Image 2").GetComponent<UITexture>(), pack.Find("Image 3").GetComponent<UITexture>() };
+		Button("BTN Shop Prev", "shop_btn_prev", 10, 270, 50, 80);
+		Button("BTN Shop Next", "shop_btn_next", 510, 270, 50, 80);
+		Label("lbl_image_ident", "", 205, 470, 160, 40);
+		Label("lbl_comingsoon", "comingsoon", 135, 280, 300, 50, "comingsoon");
 		Button("BTN Buy With Coins", "shop_btn_coins", 650, 180, 300, 90);
 		Sprite("shop_icn_coin", 660, 195, 60, 60, 5);
 		Label("lbl_price_left", "", 730, 200, 200, 50);
@@ -510,12 +522,12 @@ public static class SpotScene
 		images.tag = "Images";
 		In(images, () =>
 		{
-			Show("Panel My Images", "private_image_frame", 183, 160, 500, 320).gameObject.AddComponent<ShopList>().private_zone = true;
-			Button("BTN Images Prev", "private_btn_prev", 120, 280, 50, 80);
-			Button("BTN Images Next", "private_btn_next", 700, 280, 50, 80);
-			Label("lbl_countplayed", "", 783, 200, 200, 40);
-			Label("lbl_countspots", "", 783, 260, 200, 40);
-			Button("BTN Play Current", "private_btn_play", 783, 360, 200, 100);
+			Show("Panel My Images", "private_image_frame", 80, 160, 420, 300).gameObject.AddComponent<ShopList>().private_zone = true;
+			Button("BTN Images Prev", "private_btn_prev", 20, 270, 50, 80);
+			Button("BTN Images Next", "private_btn_next", 510, 270, 50, 80);
+			Label("lbl_countplayed", "", 650, 200, 300, 40);
+			Label("lbl_countspots", "", 650, 260, 300, 40);
+			Button("BTN Play Current", "private_btn_start", 650, 360, 300, 100);
 		});
 		GameObject achiev = Group("Tab Achievements");
 		achiev.tag = "Achievements";
@@ -529,7 +541,7 @@ public static class SpotScene
 				bar.ui_height = 440;
 				GameObject thumb = Plain<UISprite>("private_scrollbar_thumb", 1030, 160, 12, 80, 3).gameObject;
 				GameObject contents = Group("Contents");
-				contents.transform.localPosition = new Vector3(83, -160, 0);
+				contents.transform.localPosition = new Vector3(130, -160, 0);
 				contents.AddComponent<BoxCollider>();
 				StackChildren st = contents.AddComponent<StackChildren>();
 				st.drag = contents.AddComponent<UIDragObject>();
@@ -542,13 +554,9 @@ public static class SpotScene
 		Back();
 	}
 
-	// Not stages: the alert, the promo popup and the video offer, each on its own camera above the stages.
-	static void BuildOverlays(Automata a)
+	// Not stages: the promo popup, the alert and the video offer, each on its own camera above the stages.
+	static PromoSpot BuildPromo()
 	{
-		a.alert = Stage("Alert", L_Alert, -50);
-		Sprite("alert_bg", 283, 250, 500, 140, 10);
-		Label("lbl_alert", "", 303, 270, 460, 100);
-
 		Stage("Promo", L_Promo, -20);
 		Vector3 on = new Vector3(797, -120, 0), off = new Vector3(W + 30, -120, 0);
 		GameObject popup = Plain<UISprite>("promo_bg", 0, 0, 260, 110, 20, "Promo Popup").gameObject;
@@ -568,10 +576,17 @@ public static class SpotScene
 		});
 		ps.icons = new[] { Tex("promo_icon_spot1"), Tex("promo_icon_spot2"), Tex("promo_icon_spot3") };
 		ps.shopPromoImages = new[] { Tex("shop_promo_spot1"), Tex("shop_promo_spot2"), Tex("shop_promo_spot3") };
-		ps.shopPromo = new[] { pack.Find("Image 2").GetComponent<UITexture>(), pack.Find("Image 3").GetComponent<UITexture>() };
 		ps.currentGame = PromoSpot.CurrentGame.Spot1;
 		ps.PromoForSpot = 2;
-		a.popupPromo = ps;
+		return ps;
+	}
+
+	static void BuildOverlays(Automata a)
+	{
+		a.alert = Stage("Alert", L_Alert, -50);
+		Sprite("alert_bg", 283, 250, 500, 140, 10);
+		Label("lbl_alert", "", 303, 270, 460, 100);
+
 
 		// The video offer: BTN UnityAds Yes / No under "Buttons", whose parent holds the TweenPosition.
 		Stage("UnityAds", L_UnityAds, -30);
@@ -617,7 +632,11 @@ public static class SpotScene
 	{
 		StringBuilder sb = new StringBuilder();
 		Automata a = Automata.I;
-		sb.Append("== ").Append(a == null ? "-" : Name(a.current)).Append(" | popup: ").Append(a == null ? "-" : Name(a.popup)).Append('\n');
+		sb.Append("== ").Append(a == null ? "-" : Name(a.current)).Append(" | popup: ").Append(a == null ? "-" : Name(a.popup)).Append(" | music:");
+		if (Music.I != null && Music.I.musics != null)
+			foreach (Media.Music m in Music.I.musics)
+				if (m != null && m.isPlaying && sb.ToString().IndexOf(" " + m.name) < 0) sb.Append(' ').Append(m.name);
+		sb.Append('\n');
 		foreach (UICamera.Drawn d in UICamera.ListDrawn())
 		{
 			string c = (d.content ?? "").Replace("\n", " ");

@@ -94,10 +94,13 @@ public class Loader : MonoBehaviour
 		return l;
 	}
 
-	// The forced level if any, else an available one, another than the previous where there is another.
+	// The forced level if any (once), else an available one, another than the previous where there is another.
 	public Level RandomLevel()
 	{
 		int i = hack_force_level;
+		bool replay = is_replay;
+		hack_force_level = -1;
+		is_replay = false;
 		if (i < 0)
 		{
 			List<int> choice = new List<int>();
@@ -108,7 +111,7 @@ public class Loader : MonoBehaviour
 		}
 		previous_index = i;
 		Level level = levels[i];
-		if (!is_replay)
+		if (!replay)
 		{
 			level.nb_played.Value++;
 			Achievements.I.nb_images_played.Value++;

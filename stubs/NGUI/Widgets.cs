@@ -25,7 +25,7 @@ public class UIWidget : MonoBehaviour
 	}
 
 	// alpha times the alpha of every panel above (own object included)
-	public float finalAlpha
+	internal float finalAlpha
 	{
 		get
 		{
@@ -40,7 +40,7 @@ public class UIWidget : MonoBehaviour
 	}
 
 	// the drawn area in the widget's local space: x, y = bottom left
-	public virtual Rect localRect
+	internal virtual Rect localRect
 	{
 		get { Vector2 o = pivotOffset; return new Rect(-o.x * width, -o.y * height, width, height); }
 	}
@@ -56,7 +56,7 @@ public class UIBasicSprite : UIWidget
 	public float fillAmount = 1;
 	public bool invert;
 
-	public override Rect localRect
+	internal override Rect localRect
 	{
 		get
 		{

@@ -31,8 +31,8 @@ public class Pref : MonoBehaviour {
 	// === UNITY MESSAGES ===
 	void Awake () 
 	{
-        Sound = Memory.Get("sound", true);
-		Music = Memory.Get("music", true);
+        Sound = Memory.Get("pref_sound", true);
+		Music = Memory.Get("pref_music", true);
 		Tuto = Memory.Get("tuto", true);
 		Money = Memory.Get("money", 10);
 		UsedInApp = Memory.Get("used_inapp", false);

@@ -39,7 +39,7 @@ public class Shop : MonoBehaviour {
 		PSD_Layer _icn = GameObject.Find("goodjob_icn_alert").Get<PSD_Layer>();
 		while(true) {
 			int money = Pref.I.Money.Value;
-			bool ok = money>NowCost();
+			bool ok = money>=NowCost();
 
 			_indice.is_visible = ok;
 			_icn.is_visible = ok;
