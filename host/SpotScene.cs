@@ -64,16 +64,17 @@ public static class SpotScene
 		main.AddComponent<MagmaMenu>();
 		main.AddComponent<Ads>();
 		if (screenshot) main.AddComponent<SpotScreenshot>();
-		foreach (string s in new[] { "sfx_ingame_clock", "sfx_ingame_clockfast", "sfx_ingame_coins_loop", "sfx_ingame_finger_loop" })
+		AudioSource[] loops = new AudioSource[4];
+		string[] names = { "sfx_ingame_clock", "sfx_ingame_clockfast", "sfx_ingame_coins_loop", "sfx_ingame_finger_loop" };
+		for (int i = 0; i < 4; i++)
 		{
-			AudioSource src = Obj(main.transform, s).AddComponent<AudioSource>();
-			src.loop = true;
-			src.clip = (AudioClip)Resources.Load("Sfx/" + s, typeof(AudioClip));
+			loops[i] = Obj(main.transform, names[i]).AddComponent<AudioSource>();
+			loops[i].loop = true;
+			loops[i].playOnAwake = false;
+			loops[i].clip = (AudioClip)Resources.Load("Sfx/" + names[i], typeof(AudioClip));
 		}
-		ms.sfx_ingame_clock = main.transform.Find("sfx_ingame_clock").GetComponent<AudioSource>();
-		ms.sfx_ingame_clockfast = main.transform.Find("sfx_ingame_clockfast").GetComponent<AudioSource>();
-		ms.sfx_ingame_coins_loop = main.transform.Find("sfx_ingame_coins_loop").GetComponent<AudioSource>();
-		ms.sfx_ingame_finger_loop = main.transform.Find("sfx_ingame_finger_loop").GetComponent<AudioSource>();
+		ms.sfx_ingame_clock = loops[0]; ms.sfx_ingame_clockfast = loops[1];
+		ms.sfx_ingame_coins_loop = loops[2]; ms.sfx_ingame_finger_loop = loops[3];
 
 		// Prefabs: kept under an inactive holder; a copy (Instantiate) is a live root object.
 		GameObject prefabs = Obj(main.transform, "Prefabs");
@@ -170,27 +171,7 @@ public static class SpotScene
 		P = p.transform;
 	}
 
-	// A widget placed by a PSD_Layer (no root: PSD_Layer scales by the screen ratio), top-left pivot.
-	static T Psd<T>(string name, float x, float y, float w, float h, int depth = 1, bool visible = true) where T : UIWidget
-	{
-		GameObject g = Obj(P, name);
-		T wd = g.AddComponent<T>();
-		wd.pivot = UIWidget.Pivot.TopLeft;
-		wd.width = (int)w;
-		wd.height = (int)h;
-		wd.depth = depth;
-		PSD_Layer l = g.AddComponent<PSD_Layer>();
-		l.name = name;
-		l.x = x; l.y = y; l.w = w; l.h = h;
-		l.depth = depth;
-		l.is_visible = visible;
-		g.transform.localPosition = new Vector3(x, -y, -depth);
-		UISprite sp = wd as UISprite;
-		if (sp != null) sp.spriteName = name;
-		return wd;
-	}
-
-	// A widget placed by hand (no PSD_Layer: something else moves or fades it).
+	// A widget placed by hand (no PSD_Layer: something else moves or fades it), top-left pivot; a sprite shows its name.
 	static T Plain<T>(string name, float x, float y, float w, float h, int depth = 1, string obj = null) where T : UIWidget
 	{
 		GameObject g = Obj(P, obj ?? name);
@@ -202,6 +183,18 @@ public static class SpotScene
 		g.transform.localPosition = new Vector3(x, -y, -depth);
 		UISprite sp = wd as UISprite;
 		if (sp != null) sp.spriteName = name;
+		return wd;
+	}
+
+	// A widget placed by a PSD_Layer (no root: PSD_Layer scales by the screen ratio).
+	static T Psd<T>(string name, float x, float y, float w, float h, int depth = 1, bool visible = true) where T : UIWidget
+	{
+		T wd = Plain<T>(name, x, y, w, h, depth);
+		PSD_Layer l = wd.gameObject.AddComponent<PSD_Layer>();
+		l.name = name;
+		l.x = x; l.y = y; l.w = w; l.h = h;
+		l.depth = depth;
+		l.is_visible = visible;
 		return wd;
 	}
 
@@ -233,8 +226,7 @@ public static class SpotScene
 		GameObject g = Obj(P, name);
 		g.transform.localPosition = new Vector3(x + w / 2, -y - h / 2, 0);
 		ButtonSprite b = g.AddComponent<ButtonSprite>();
-		BoxCollider box = g.GetComponent<BoxCollider>() ?? g.AddComponent<BoxCollider>();
-		box.size = new Vector3(w, h, 100);
+		g.GetComponent<BoxCollider>().size = new Vector3(w, h, 100);
 		b.ws = ws;
 		b.more = new UIWidget[0];
 		return b;
@@ -253,23 +245,16 @@ public static class SpotScene
 		return s.gameObject;
 	}
 
-	static Choose MakeChoose(string name, params ButtonSprite[] choices)
+	// A Choose: its buttons (with their sprites) move into the group, which sits at the Panel's origin.
+	static void MakeChoose(string name, params ButtonSprite[] choices)
 	{
 		GameObject g = Group(name);
 		foreach (ButtonSprite b in choices)
-			foreach (Transform t in Siblings(b))
-				t.parent = g.transform;
-		Choose c = g.AddComponent<Choose>();
-		c.choices = choices;
-		return c;
-	}
-
-	static List<Transform> Siblings(ButtonSprite b)
-	{
-		List<Transform> l = new List<Transform>();
-		foreach (UIWidget w in b.ws) l.Add(w.transform);
-		l.Add(b.transform);
-		return l;
+		{
+			foreach (UIWidget w in b.ws) w.transform.parent = g.transform;
+			b.transform.parent = g.transform;
+		}
+		g.AddComponent<Choose>().choices = choices;
 	}
 
 	// A Slideshow clipped to its target frame (an invisible PSD sprite that gives the image place and size).
@@ -284,16 +269,22 @@ public static class SpotScene
 		return s;
 	}
 
+	// A PSD_Import of the whole design, for layers that need a root.
+	static PSD_Import Root(string name)
+	{
+		PSD_Import imp = Group(name).AddComponent<PSD_Import>();
+		imp.atlas = atlas;
+		imp.textures = new Texture[0];
+		imp.size = imp.screen = imp.real_screen = new Vector2(W, H);
+		return imp;
+	}
+
 	// === STAGES ===
 	static void BuildHome(Automata a)
 	{
 		Stage("Home", L_Home).AddComponent<Home>();
 		a.background = Psd<UITexture>("home_background", 0, 0, W, H, 0);
-		GameObject psd = Group("home_psd");
-		PSD_Import imp = psd.AddComponent<PSD_Import>();
-		imp.atlas = atlas;
-		imp.textures = new Texture[0];
-		imp.size = imp.screen = imp.real_screen = new Vector2(W, H);
+		PSD_Import imp = Root("home_psd");
 		a.home_title = Sprite("home_title", 283, 30, 500, 200, 2).GetComponent<PSD_Layer>();
 		a.home_title.root = imp;
 		a.home_title.image = "home_title";
@@ -515,7 +506,10 @@ public static class SpotScene
 	static void BuildPrivateZone(GameObject row)
 	{
 		Stage("Private Zone", L_PrivateZone).AddComponent<PrivateZone>();
-		Label("lbl_titre", "My Images", 383, 20, 300, 50);
+		// its PSD_Layer hands the text PrivateZone.ShowTab sets to the Translate, through its PSD_Import root
+		PSD_Layer title = Label("lbl_titre", "my images", 383, 20, 300, 50, "my images").GetComponent<PSD_Layer>();
+		title.root = Root("private_psd");
+		title.text = "my images";
 		Button("BTN My Images", "private_tab_images", 283, 80, 200, 60);
 		Button("BTN Achievements", "private_tab_achievements", 583, 80, 200, 60);
 		GameObject images = Group("Tab Images");
@@ -644,8 +638,12 @@ public static class SpotScene
 			Rect r = d.rect;
 			sb.AppendFormat("  {0}  {1}  ({2},{3} {4}x{5})\n", d.name, c, Mathf.Round(r.x), Mathf.Round(r.y), Mathf.Round(r.width), Mathf.Round(r.height));
 		}
-		foreach (string l in Engine.Log)
-			sb.Append("> ").Append(l).Append('\n');
+		// a line printed again and again (Ads.Update's, each frame) shows once with its count
+		for (int i = 0, n; i < Engine.Log.Count; i += n)
+		{
+			for (n = 1; i + n < Engine.Log.Count && Engine.Log[i + n] == Engine.Log[i]; n++) { }
+			sb.Append("> ").Append(Engine.Log[i]).Append(n > 1 ? " (x" + n + ")" : "").Append('\n');
+		}
 		Engine.Log.Clear();
 		return sb.ToString();
 	}

@@ -39,7 +39,7 @@ public class PlayTests
 		return d.rect;
 	}
 
-	static GameObject Left()
+	static GameObject Unfound()
 	{
 		return InGame.I.toFind.First(g => !InGame.I.found_targets.Contains(g));
 	}
@@ -50,7 +50,7 @@ public class PlayTests
 	// A click on a difference still to find: where it shows (on its twin when a HUD button covers it), or on the left (side 0) or right (1) image.
 	static void Find(int side = -1, GameObject g = null)
 	{
-		Rect r = Drawn(g ?? Left());
+		Rect r = Drawn(g ?? Unfound());
 		float x = r.x + r.width / 2, y = r.y + r.height / 2;
 		if (side < 0 && UICamera.ListDrawn().Any(d => d.name.StartsWith("ingame_btn") && !Far(d.rect, x, y)))
 			side = x > shift ? 0 : 1;
@@ -83,11 +83,21 @@ public class PlayTests
 	// Finds every difference left, then says no to the video offer if it comes.
 	static void Win()
 	{
-		while (InGame.I.found_targets.Count < InGame.I.nb)
+		for (int i = 0; i < 12 && InGame.I.found_targets.Count < InGame.I.nb; i++)
 			Find();
 		Game.Wait(1.5f);
 		if (Game.Shows("unityads_btn_no_off"))
 			Game.Click("unityads_btn_no_off", 1);
+	}
+
+	// Time runs until that holds, at most s seconds.
+	static void Until(Func<bool> c, float s)
+	{
+		for (float t = 0; !c(); t += Engine.Step)
+		{
+			Assert.True(t < s, "still waiting after " + s + " s:\n" + Game.Screen());
+			Engine.Frame();
+		}
 	}
 
 	static int Stars()
@@ -158,7 +168,7 @@ public class PlayTests
 	{
 		Play(MagmaMenu.MODE_CLASSIC);
 		Loader.Level level = InGame.I.current_level;
-		GameObject special = Left();
+		GameObject special = Unfound();
 		level.special_spot_name = special.name;  // this image's special spot is among those to find
 		Find(-1, special);
 		Assert.Equal(1, level.special_spot.Value);
@@ -181,7 +191,7 @@ public class PlayTests
 		Assert.Equal("2", Game.Label("LBL Help Quantity"));
 		Game.Press("h");
 		Assert.Equal("1", Game.Label("LBL Help Quantity"));
-		Assert.Equal(1, InGame.I.found_targets.Count);
+		Assert.Single(InGame.I.found_targets);
 		Assert.Equal(2, UICamera.ListDrawn().Count(d => d.content == "ingame_spot_red"));
 		Game.Press("h");
 		Assert.Equal("0", Game.Label("LBL Help Quantity"));
@@ -198,8 +208,7 @@ public class PlayTests
 	public void TimeOverShowsAMissingDifferenceThenTheResult()
 	{
 		Play(MagmaMenu.MODE_CLASSIC);
-		while (!InGame.I.timeover)
-			Game.Wait(1);
+		Until(() => InGame.I.timeover, 62);
 		Game.Wait(1);
 		Assert.Single(InGame.I.found_targets);
 		Assert.Equal(2, UICamera.ListDrawn().Count(d => d.content == "ingame_spot_red"));
@@ -245,8 +254,9 @@ public class PlayTests
 		Assert.Equal(Main.goodjob_classic, Game.Popup);
 		Assert.Equal(3, Stars());
 		Assert.Equal("1 errors", Game.Label("LBL Errors"));
-		Assert.Equal("- " + Mathf.Round(HUD.I.TimeUsed()), Game.Label("LBL Time Used"));
-		Assert.Equal(Extend_float.ShowTime(HUD.I.RemainingTime()), Game.Label("LBL Time Left"));
+		int used = int.Parse(Game.Label("LBL Time Used").Substring(2)), left = int.Parse(Game.Label("LBL Time Left").Substring(3));
+		Assert.InRange(used, 4, 8);
+		Assert.InRange(left + used, 54, 55);  // a minute less 5 s for the miss
 		Assert.Equal("+ 80  ", Game.Label("lbl_increment_credit"));
 		Assert.Equal(90, Pref.I.Money.Value);
 		Assert.Equal("90", Game.Label("lbl_credit"));
@@ -278,6 +288,7 @@ public class PlayTests
 		Game.Click("unityads_btn_no_off", 3);
 		Assert.Equal(Main.goodjob_classic, Game.Popup);
 		Assert.Equal(3, Stars());
+		Game.NoError();
 
 		Play(MagmaMenu.MODE_TWO_PLAYERS);
 		Assert.False(Game.Shows("ingame_btn_help_2_off"));
@@ -287,7 +298,7 @@ public class PlayTests
 		for (int i = 0; i < 5; i++)
 			Find(1);
 		Assert.Equal("ingame_spot_green_on", Game.Label("F0"));
-		while (InGame.I.found_targets.Count < InGame.I.nb)
+		for (int i = 0; i < 3; i++)
 			Find(0);
 		Game.Wait(3);
 		Assert.Equal(Main.goodjob_twoplayers, Game.Popup);
@@ -298,7 +309,8 @@ public class PlayTests
 		Assert.Equal("common_star_face1", Game.Label("Star Right"));
 		Game.Press("N", 2);
 		Assert.Null(Game.Popup);
-		Assert.Equal(0, InGame.I.found_targets.Count);
+		Assert.Empty(InGame.I.found_targets);
+		Game.NoError();
 
 		Play(MagmaMenu.MODE_FAST);
 		Assert.InRange(Clock(), 27, 30);
@@ -306,8 +318,7 @@ public class PlayTests
 		Assert.Equal(Main.goodjob_hardspot, Game.Popup);
 		Game.Press("n", 2);
 		Miss();
-		while (Game.Current != Main.endgame)
-			Game.Wait(0.5f);
+		Until(() => Game.Current == Main.endgame, 30);
 		Assert.Equal("1 errors", Game.Label("LBL Total Errors"));
 		Assert.Equal("00:25", Game.Label("LBL Total Time"));
 		Game.Wait(1.5f);
@@ -382,23 +393,26 @@ public class PlayTests
 		Persistant_int[][] n = Achievements.I.nb_modes_diff;
 		for (int d = 0; d < 3; d++)
 			Assert.Equal(new[] { true, false, false, false, false }, Main.mode.GetComponent<ModeScreen>().unlocked[d].Select(u => u.Value));
+		// games played: Classic then Fast at Medium, Classic and Two Players at Hard, Free at Easy
 		n[1][0].Value++;
 		n[1][1].Value++;
+		n[2][0].Value++;
 		n[2][3].Value++;
 		n[0][4].Value++;
+		Game.NoError();
 		Game.Restart();
 		bool[][] unlocked = Main.mode.GetComponent<ModeScreen>().unlocked.Select(d => d.Select(u => u.Value).ToArray()).ToArray();
 		Assert.Equal(new[] { true, false, false, false, false }, unlocked[0]);
 		Assert.Equal(new[] { true, true, true, false, false }, unlocked[1]);
-		Assert.Equal(new[] { true, false, false, false, true }, unlocked[2]);
-		// A locked mode cannot stay chosen: at Hard, Blind falls back to Classic.
+		Assert.Equal(new[] { true, true, false, false, true }, unlocked[2]);
+		// A locked mode cannot stay chosen: Blind at Medium becomes Fast at Hard.
 		MagmaMenu.I.first_game.Value = false;
 		Game.Press("c");
 		Tap("mode_btn_medium");
 		Tap("mode_btn_blind");
 		Assert.True(Game.Shows("mode_btn_blind_on"));
 		Tap("mode_btn_hard");
-		Assert.True(Game.Shows("mode_btn_classic_on"));
+		Assert.True(Game.Shows("mode_btn_hardspot_on"));
 		Assert.True(Game.Shows("mode_btn_blind_locked"));
 		Game.NoError();
 	}
@@ -409,6 +423,7 @@ public class PlayTests
 		Play(MagmaMenu.MODE_CLASSIC);
 		Game.Press("h", 1);
 		Game.Press("h", 1);
+		Game.NoError();
 		Game.Restart();
 		Game.Press("c");
 		Game.Press("g", 2);

@@ -96,7 +96,6 @@ public class UICamera : MonoBehaviour
 	{
 		List<Drawn> list = new List<Drawn>();
 		UIWidget[] widgets = Object.FindObjectsOfType<UIWidget>();
-		Rect screen = new Rect(0, 0, Screen.width, Screen.height);
 		foreach (Camera cam in Object.FindObjectsOfType<Camera>())
 		{
 			if (!Live(cam) || !Live(cam.GetComponent<UICamera>()) || cam.cullingMask == 0) continue;
@@ -104,7 +103,7 @@ public class UICamera : MonoBehaviour
 			{
 				if (!Live(w) || !InMask(cam.cullingMask, w.gameObject) || w.finalAlpha <= 0) continue;
 				Rect r = ScreenRect(cam, w.transform, w.localRect, 0);
-				bool shown = r.Overlaps(screen);
+				bool shown = true;
 				for (Transform t = w.transform; shown && t != null; t = t.parent)
 				{
 					UIPanel p = t.GetComponent<UIPanel>();
@@ -114,7 +113,8 @@ public class UICamera : MonoBehaviour
 					shown = r.Overlaps(clip);
 					r = Rect.MinMaxRect(Mathf.Max(r.xMin, clip.xMin), Mathf.Max(r.yMin, clip.yMin), Mathf.Min(r.xMax, clip.xMax), Mathf.Min(r.yMax, clip.yMax));
 				}
-				if (!shown) continue;
+				// at least half a pixel of it on the screen
+				if (!shown || Mathf.Min(r.xMax, Screen.width) - Mathf.Max(r.xMin, 0) < 0.5f || Mathf.Min(r.yMax, Screen.height) - Mathf.Max(r.yMin, 0) < 0.5f) continue;
 				UILabel l = w as UILabel;
 				UISprite s = w as UISprite;
 				UITexture x = w as UITexture;

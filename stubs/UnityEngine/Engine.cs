@@ -30,7 +30,7 @@ namespace UnityEngine
 			for (int i = 0; i < behaviours.Count; i++)
 			{
 				MonoBehaviour b = behaviours[i];
-				if (b.started || !b.awoken || b.destroyed || !b.enabled || !b.go.live) continue;
+				if (b.started || !b.awoken || b.destroyed || !b.enabled || !b.go.live || doomed.Contains(b.go)) continue;
 				b.started = true;
 				Call(b, Lifecycle(b.GetType()).start, null);
 			}
