@@ -212,6 +212,17 @@ public static class SpotScene
 		return l;
 	}
 
+	// A label placed each frame by its aligner (AlignOver, AlignWith), not by a PSD_Layer: centre pivot.
+	static UILabel Kept(string name, string text, float w, float h, string id = null)
+	{
+		UILabel l = Plain<UILabel>(name, 0, 0, w, h, 5);
+		l.pivot = UIWidget.Pivot.Center;
+		l.text = text;
+		l.bitmapFont = FontRef.I.font;
+		if (id != null) l.gameObject.AddComponent<Translate>().id = id;
+		return l;
+	}
+
 	// A button: "BTN …" with ButtonSprite whose ws are sibling sprites (index = 2*state_factor + state):
 	// 2 = off, on; 3 = off, on, locked; 4 = factor 0 (muted) off, on, then factor 1 off, on; 6 = three factors.
 	static ButtonSprite Button(string name, string sprite, float x, float y, float w, float h, int states = 2)
@@ -353,7 +364,10 @@ public static class SpotScene
 		Sprite("ingame_spot_blue_on", 300, 600, 30, 30, 5, false);
 		hud.pause = Button("BTN Pause", "ingame_btn_pause", 10, 40, 70, 70).gameObject;
 		hud.help = Button("BTN Help", "ingame_btn_help", 987, 40, 70, 70, 6).gameObject;
-		Label("LBL Help Quantity", "", 1027, 95, 30, 25);
+		// the help count on the help button's bottom right corner
+		AlignOver over = Kept("LBL Help Quantity", "", 30, 25).gameObject.AddComponent<AlignOver>();
+		over.target = hud.help.GetComponent<ButtonSprite>().ws[0].gameObject;
+		over.decalage = new Vector2(20, -32.5f);
 		hud.stop = Button("BTN Blind Stop", "ingame_btn_stop", 483, 550, 100, 70).gameObject;
 	}
 
@@ -373,8 +387,14 @@ public static class SpotScene
 		Label("LBL Time Used", "", 553, 230, 200, 40);
 		Label("LBL Time Left", "", 313, 280, 200, 40);
 		Label("LBL Total Time", "", 553, 280, 200, 40);
-		Label("lbl_increment_credit", "", 433, 330, 200, 40);
-		Label("lbl_credit", "0", 433, 380, 200, 40);
+		// the coins column, centred on the screen whatever its width
+		GameObject coins = Group("Coins");
+		coins.AddComponent<AlignCenter>();
+		In(coins, () =>
+		{
+			Plain<UILabel>("lbl_increment_credit", 0, 330, 200, 40, 5).bitmapFont = FontRef.I.font;
+			Plain<UILabel>("lbl_credit", 0, 380, 200, 40, 5).bitmapFont = FontRef.I.font;
+		});
 		Button("BTN Home", "goodjob_btn_home", 253, 450, 130, 100);
 		Button("BTN Retry Game", "goodjob_btn_retry", 403, 450, 130, 100);
 		Button("BTN Next Game", "goodjob_btn_next", 553, 450, 130, 100);
@@ -467,8 +487,8 @@ public static class SpotScene
 
 		Stage("GooglePlus", L_GooglePlus).AddComponent<GooglePlus>();
 		Sprite("gplus_bg", 283, 100, 500, 440, 0);
-		Button("BTN G+ Connexion", "gplus_btn_login", 333, 150, 400, 80);
-		Label("lbl_g+_login", "log_in", 353, 165, 360, 50, "log_in");
+		GameObject login = Button("BTN G+ Connexion", "gplus_btn_login", 333, 150, 400, 80).gameObject;
+		Kept("lbl_g+_login", "log_in", 360, 50, "log_in").gameObject.AddComponent<AlignWith>().target = login;
 		Button("BTN G+ Achievements", "gplus_btn_achievements", 333, 260, 400, 80, 3);
 		Button("BTN G+ Leaderboard", "gplus_btn_leaderboard", 333, 370, 400, 80, 3);
 		Back();
@@ -558,9 +578,7 @@ public static class SpotScene
 		TweenPosition tw = popup.AddComponent<TweenPosition>();
 		tw.from = off; tw.to = on; tw.duration = 0.5f;
 		tw.enabled = false;
-		BoxCollider box = popup.AddComponent<BoxCollider>();
-		box.center = new Vector3(130, -55, 0);
-		box.size = new Vector3(260, 110, 1);
+		popup.AddComponent<ColliderSize>();   // the whole popup is the link
 		popup.AddComponent<ClickPromo>();
 		PromoSpot ps = popup.AddComponent<PromoSpot>();
 		In(popup, () =>
@@ -613,6 +631,9 @@ public static class SpotScene
 				}
 			});
 		});
+		// a tap on the offer outside its buttons stops there, not on the images below
+		offer.AddComponent<BoxCollider>();
+		offer.AddComponent<ColliderSizeChildren>();
 	}
 
 	// === THE SCREEN ===

@@ -304,7 +304,13 @@ public class MenuTests
 	[Fact]
 	public void LayoutFollowsPsdData()
 	{
-		Game.Start(brazil: true);
+		Game.Start(brazil: true, promo: true);
+		Func<string, Vector2> mid = s => { Rect q = Where(s); return new Vector2(q.x + q.width / 2, q.y + q.height / 2); };
+		// ColliderSize: the promo's click area is its sprite, a tap near its corner opens the store
+		Assert.Equal(new Vector3(260, 110, 100), Automata.I.popupPromo.GetComponent<BoxCollider>().size);
+		Rect p = Where("promo_bg");
+		Engine.Touch(p.x + 3, p.y + 3);
+		Assert.False(Automata.I.popupPromo.isShow);
 		Rect r = Where("home_btn_play_off");
 		Assert.Equal(new[] { 450, SpotScene.H - 284 - 175, 175, 175 }, new[] { r.x, r.y, r.width, r.height }.Select(v => (int)Math.Round(v)));
 		BoxCollider box = GameObject.Find("BTN Play").GetComponent<BoxCollider>();
@@ -315,6 +321,20 @@ public class MenuTests
 		Assert.True(ys.Length > 3);
 		for (int i = 1; i < ys.Length; i++)
 			Assert.Equal(90, ys[i - 1] - ys[i]);
+		// AlignWith: the sign-in label on its button; AlignOver: the help count on the help button's corner
+		Game.Press("b");
+		Game.Click("home_btn_settings_off");
+		Game.Click("settings_btn_gplus_off");
+		Assert.Equal(mid("gplus_btn_login_off"), mid("lbl_g+_login"));
+		Game.Press("b");
+		Game.Press("b");
+		Game.Press("c", 2);
+		Assert.Equal(new Vector2(1042, SpotScene.H - 107.5f), mid("LBL Help Quantity"));
+		// ColliderSizeChildren: the video offer's area spans its children; AlignCenter: the coins column centred
+		FindAll();
+		Assert.Equal(new Vector3(500, 340, 1), GameObject.Find("Popup UnityAds").GetComponent<BoxCollider>().size);
+		Game.Click("unityads_btn_no_off");
+		Assert.Equal(new[] { 433.5, 433.5 }, new[] { Where("lbl_increment_credit").x, Where("lbl_credit").x }.Select(v => Math.Round(v, 2)));
 		Game.NoError();
 	}
 
