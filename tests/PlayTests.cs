@@ -323,6 +323,15 @@ public class PlayTests
 		Assert.Equal("00:25", Game.Label("LBL Total Time"));
 		Game.Wait(1.5f);
 		Assert.Equal(Main.ingame, Game.Current);
+		// Unlimited Time after a timed game: no clock, not the last game's.
+		Main.mode.GetComponent<ModeScreen>().unlocked[0][MagmaMenu.MODE_FREE].Value = true;
+		Game.Press("p");
+		Game.Click("pause_btn_home_off");
+		Game.Press("c");
+		Tap("mode_btn_free");
+		Game.Press("g", 2);
+		Game.Wait(2);
+		Assert.Equal("", Game.Label("Clock"));
 		Game.NoError();
 	}
 
@@ -465,6 +474,15 @@ public class PlayTests
 		Assert.Equal(Main.ingame, Game.Current);
 		Win();
 		Assert.Equal(Main.goodjob_classic, Game.Popup);
+		Game.Press("escape");
+		Assert.Equal(Main.home, Game.Current);
+		// the Fast result's back goes home too
+		Main.mode.GetComponent<ModeScreen>().unlocked[0][MagmaMenu.MODE_FAST].Value = true;
+		Game.Press("c");
+		Tap("mode_btn_hardspot");
+		Game.Press("g", 2);
+		Win();
+		Assert.Equal(Main.goodjob_hardspot, Game.Popup);
 		Game.Press("escape");
 		Assert.Equal(Main.home, Game.Current);
 		Game.NoError();

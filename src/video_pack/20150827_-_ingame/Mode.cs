@@ -30,6 +30,9 @@ public class Mode
 		HUD.I.was_visible_help = help;
 		HUD.I.was_visible_stop = stop;
 		increment_money = 0;
+		// HUD.Update writes no clock in an untimed game: clear the last game's.
+		if (time < 0)
+			SuckLess.FindFirst<UILabel>(HUD.I.gameObject, "Clock").text = "";
 	}
 
 	public void Found()

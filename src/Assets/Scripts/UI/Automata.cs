@@ -355,7 +355,7 @@ public class Automata : MonoBehaviour
 				SuckLess.Find<RunClick>(Main.pause, "BTN Continue").OnClick();
 				return;
 			}
-			else if (popup == Main.goodjob_classic || popup == Main.goodjob_twoplayers)
+			else if (popup == Main.goodjob_classic || popup == Main.goodjob_twoplayers || popup == Main.goodjob_hardspot)
 			{
 			    SuckLess.Find<RunClick>(Main.pause, "BTN Home").OnClick();
 			    return;
