@@ -69,14 +69,13 @@ public class MenuTests
 		Game.Start();
 		Game.Press("s", 1);
 		string id = Loader.I.levels[2].inappID;
-		InAppManager.Instance.OnInAppPrice(id, "0,99 €");
-		Game.Wait(0.2f);
-		Assert.Equal("0,99 €", Game.Label("lbl_price_right"));
+		Assert.Equal(AndroidPlugin.Inapp.placeholderPrice, Game.Label("lbl_price_right"));
 		Game.Click("shop_btn_money_off");
 		Assert.True(Game.Printed("PluginScript.showBuyFeature(" + id + ", New image, Unlock this image and play it., Purchase: New image)"));
 		Assert.Equal(TextManager.translate["inappNotReady"], Game.Label("lbl_alert"));
 		Game.Click("shop_tab_pack_off");
 		Assert.Equal("8 images", Game.Label("lbl_image_ident"));
+		Assert.Equal(AndroidPlugin.Inapp.placeholderPrice, Game.Label("lbl_price_pack"));
 		Game.Click("shop_btn_pack_off");
 		Assert.True(Game.Printed("PluginScript.showBuyFeature(" + InAppManager.pack001 + ", All the images"));
 		Game.Click("shop_btn_restore_off");

@@ -1,4 +1,5 @@
 // Stand-in for the Android plugin (game services, in-app billing, ad kit, store detection): answers from PluginScript's local state, prints the rest.
+// loadProductDetails gives every product of PluginScript.Instance.listInApp one placeholder price (no store is asked); buying still answers unpaid.
 public static class AndroidPlugin
 {
 	public static class GameServices
@@ -7,7 +8,14 @@ public static class AndroidPlugin
 	}
 	public static class Inapp
 	{
-		public static void loadProductDetails() { PluginScript.Say("AndroidPlugin.Inapp.loadProductDetails"); }
+		public const string placeholderPrice = "$0.99";
+
+		public static void loadProductDetails()
+		{
+			PluginScript.Say("AndroidPlugin.Inapp.loadProductDetails");
+			foreach (PluginProps.InAppItem item in PluginScript.Instance.listInApp)
+				item.price = placeholderPrice;
+		}
 	}
 	public static class Adskit
 	{

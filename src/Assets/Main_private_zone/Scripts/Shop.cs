@@ -376,7 +376,7 @@ public class Shop : MonoBehaviour {
 			int nbimages = xs1.children.Count;
 			string imgword = nbimages==1? TextManager.translate["image"] : TextManager.translate["images"];
 			lbl_image_ident.text = nbimages+" "+imgword;
-			ps_pricep.GetComponent<Translate>().id="buy";
+			ps_pricep.GetComponent<Translate>().id=price;
 		} else if(slideshowPack.current==1 || slideshowPack.current==2) {
 			lbl_image_ident.text = string.Empty;
 			ps_pricep.GetComponent<Translate>().id="download";
