@@ -167,6 +167,7 @@ public static class SpotScene
 		c.AddComponent<UICamera>().eventReceiverMask = 1 << layer;
 		GameObject p = Obj(c.transform, "Panel");
 		p.AddComponent<UIPanel>();
+		p.AddComponent<AnchorTopLeft>();
 		p.transform.localPosition = new Vector3(-W / 2f, H / 2f, z);
 		P = p.transform;
 	}
@@ -667,5 +668,14 @@ public static class SpotScene
 		}
 		Engine.Log.Clear();
 		return sb.ToString();
+	}
+}
+
+// A stage's Panel stays at the screen's top left, as its anchor keeps it in the Unity scene, when the screen's size changes.
+public class AnchorTopLeft : MonoBehaviour
+{
+	void Update()
+	{
+		transform.localPosition = new Vector3(-SpotUI.width / 2f, SpotUI.height / 2f, transform.localPosition.z);
 	}
 }

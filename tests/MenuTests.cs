@@ -288,7 +288,17 @@ public class MenuTests
 	public void ScreenshotsOfEachResolutionAndLevel()
 	{
 		Game.Start(screenshot: true);
-		Game.Wait(85);
+		// the 4:3 capture (800 x 600) shows the images as they are drawn the frame before: the left from 0, the right to the edge
+		Rect[] ipad = null, shown = null;
+		for (float t = 0; t < 85; t += Engine.Step)
+		{
+			if (Screen.height == 600)
+				shown = UICamera.ListDrawn().Where(d => d.name == "l0_background").Select(d => d.rect).ToArray();
+			Engine.Frame();
+			if (ipad == null && Game.Printed("2048x1536.ipad_0.png"))
+				ipad = shown;
+		}
+		Assert.Equal(new[] { 0.0, 800.0 }, new[] { Math.Round(ipad[0].xMin), Math.Round(ipad[1].xMax) });
 		string[] shots = { "800x480.android", "1280x800.android", "2560x1600.android", "960x640.iphone4", "1136x640.iphone5", "2048x1536.ipad" };
 		int[] size = { 1, 2, 4, 2, 2, 3 };
 		for (int i = 0; i < shots.Length; i++)
