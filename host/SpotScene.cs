@@ -17,6 +17,7 @@ public static class SpotScene
 
 	static Transform P;      // where the helpers put what they make
 	static UIAtlas atlas;
+	static PSD_Import psdRoot;   // the root given to the PSD layers made, if any
 
 	public static readonly string[] LayerNames = { "InGame", "HUD", "Home", "GoodJob Classic", "GoodJob HardSpot", "GoodJob TwoPlayers",
 		"EndGame", "Pause", "Quit", "Settings", "About", "Mode", "Shop", "Private Zone", "Changelog", "GooglePlus", "Alert", "Promo", "UnityAds", "Banner" };
@@ -196,6 +197,8 @@ public static class SpotScene
 		l.x = x; l.y = y; l.w = w; l.h = h;
 		l.depth = depth;
 		l.is_visible = visible;
+		l.root = psdRoot;
+		if (psdRoot != null && wd is UISprite) atlas.AddSprite(l.image = name);
 		return wd;
 	}
 
@@ -291,6 +294,16 @@ public static class SpotScene
 		return imp;
 	}
 
+	// A popup the square ad covers (Ads.Update): its contents under one PSD root that PSD_ScreenSize shrinks and AdsAlign moves aside.
+	static void AdsAside(string name, Action contents)
+	{
+		psdRoot = Root(name);
+		psdRoot.gameObject.AddComponent<PSD_ScreenSize>();
+		psdRoot.gameObject.AddComponent<AdsAlign>();
+		In(psdRoot.gameObject, contents);
+		psdRoot = null;
+	}
+
 	// === STAGES ===
 	static void BuildHome(Automata a)
 	{
@@ -382,25 +395,28 @@ public static class SpotScene
 	static void BuildGoodJobs()
 	{
 		Stage("GoodJob Classic", L_GoodJob).AddComponent<GoodJob>();
-		Sprite("goodjob_bg", 233, 60, 600, 520, 0);
-		Stars();
-		Label("LBL Errors", "", 313, 230, 200, 40);
-		Label("LBL Time Used", "", 553, 230, 200, 40);
-		Label("LBL Time Left", "", 313, 280, 200, 40);
-		Label("LBL Total Time", "", 553, 280, 200, 40);
-		// the coins column, centred on the screen whatever its width
-		GameObject coins = Group("Coins");
-		coins.AddComponent<AlignCenter>();
-		In(coins, () =>
+		AdsAside("goodjob_psd", () =>
 		{
-			Plain<UILabel>("lbl_increment_credit", 0, 330, 200, 40, 5).bitmapFont = FontRef.I.font;
-			Plain<UILabel>("lbl_credit", 0, 380, 200, 40, 5).bitmapFont = FontRef.I.font;
+			Sprite("goodjob_bg", 233, 60, 600, 520, 0);
+			Stars();
+			Label("LBL Errors", "", 313, 230, 200, 40);
+			Label("LBL Time Used", "", 553, 230, 200, 40);
+			Label("LBL Time Left", "", 313, 280, 200, 40);
+			Label("LBL Total Time", "", 553, 280, 200, 40);
+			// the coins column, centred on the screen whatever its width
+			GameObject coins = Group("Coins");
+			coins.AddComponent<AlignCenter>();
+			In(coins, () =>
+			{
+				Plain<UILabel>("lbl_increment_credit", 0, 330, 200, 40, 5).bitmapFont = FontRef.I.font;
+				Plain<UILabel>("lbl_credit", 0, 380, 200, 40, 5).bitmapFont = FontRef.I.font;
+			});
+			Button("BTN Home", "goodjob_btn_home", 253, 450, 130, 100);
+			Button("BTN Retry Game", "goodjob_btn_retry", 403, 450, 130, 100);
+			Button("BTN Next Game", "goodjob_btn_next", 553, 450, 130, 100);
+			Button("BTN Shop", "goodjob_btn_shop", 703, 450, 130, 100);
+			Sprite("goodjob_icn_alert", 803, 440, 40, 40, 5);
 		});
-		Button("BTN Home", "goodjob_btn_home", 253, 450, 130, 100);
-		Button("BTN Retry Game", "goodjob_btn_retry", 403, 450, 130, 100);
-		Button("BTN Next Game", "goodjob_btn_next", 553, 450, 130, 100);
-		Button("BTN Shop", "goodjob_btn_shop", 703, 450, 130, 100);
-		Sprite("goodjob_icn_alert", 803, 440, 40, 40, 5);
 
 		Stage("GoodJob HardSpot", L_GoodJobHard).AddComponent<GoodJob>();
 		Sprite("goodjob_bg", 233, 60, 600, 520, 0);
@@ -437,11 +453,14 @@ public static class SpotScene
 	static void BuildMenus()
 	{
 		Stage("Pause", L_Pause).AddComponent<global::Stage>();
-		Sprite("pause_bg", 283, 100, 500, 500, 0);
-		Button("BTN Continue", "pause_btn_resume", 433, 170, 200, 100);
-		Button("BTN Home", "pause_btn_home", 433, 300, 200, 100);
-		Button("BTN Sound", "pause_btn_sound", 343, 450, 90, 90, 4);
-		Button("BTN Music", "pause_btn_music", 633, 450, 90, 90, 4);
+		AdsAside("pause_psd", () =>
+		{
+			Sprite("pause_bg", 283, 100, 500, 500, 0);
+			Button("BTN Continue", "pause_btn_resume", 433, 170, 200, 100);
+			Button("BTN Home", "pause_btn_home", 433, 300, 200, 100);
+			Button("BTN Sound", "pause_btn_sound", 343, 450, 90, 90, 4);
+			Button("BTN Music", "pause_btn_music", 633, 450, 90, 90, 4);
+		});
 
 		Stage("Quit", L_Quit).AddComponent<global::Stage>();
 		Label("lbl_quit", "Quit?", 383, 200, 300, 60);

@@ -222,7 +222,12 @@ public class MenuTests
 		Assert.Equal(Main.goodjob_classic, Game.Popup);
 		Assert.Equal(90, Pref.I.Money.Value);
 		Assert.True(Game.Printed("PluginScript.showPub(1, 0, 0)"));
+		// the square ad moves the popup aside and shrinks it (AdsAlign, PSD_ScreenSize); without ads it is at its design place
+		Rect bg = Where("goodjob_bg");
+		Assert.True(bg.x < 233 - 100 && bg.width < 600 * 0.9f, bg.ToString());
 		InAppManager.Instance.OnInApp(true, PluginProps.InAppType.InAppBuyed, Loader.I.levels[2].inappID);
+		Game.Wait(0.2f);
+		Assert.Equal(new Rect(233, 60, 600, 520), Where("goodjob_bg"));
 		Game.Click("goodjob_btn_shop_off");
 		Assert.Equal(Main.shop, Game.Current);
 		Assert.Equal(2, Count("PluginScript.showPub"));
@@ -343,7 +348,8 @@ public class MenuTests
 		FindAll();
 		Assert.Equal(new Vector3(500, 340, 1), GameObject.Find("Popup UnityAds").GetComponent<BoxCollider>().size);
 		Game.Click("unityads_btn_no_off");
-		Assert.Equal(new[] { 433.5, 433.5 }, new[] { Where("lbl_increment_credit").x, Where("lbl_credit").x }.Select(v => Math.Round(v, 2)));
+		// (moved 120 left with the popup by the square ad)
+		Assert.Equal(new[] { 313.5, 313.5 }, new[] { Where("lbl_increment_credit").x, Where("lbl_credit").x }.Select(v => Math.Round(v, 2)));
 		Game.NoError();
 	}
 
