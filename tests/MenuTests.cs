@@ -111,6 +111,11 @@ public class MenuTests
 		Assert.Equal(InGame.I.nb + " / " + Loader.I.levels[1].found_spots.Length, Game.Label("lbl_countspots"));
 		Game.Press("a");
 		Assert.Equal(TextManager.translate["facebook_title"], Game.Label("lbl_achievement_title"));
+		// a drag far up scrolls the list to its last row, and no further
+		Assert.True(Program.Do("drag 500 300 9000"));
+		string[] titles = UICamera.ListDrawn().Where(d => d.name == "lbl_achievement_title").Select(d => d.content).ToArray();
+		Assert.Equal(5, titles.Length);
+		Assert.Equal(TextManager.translate["img10_title"], titles.Last());
 		Game.Press("i");
 		Assert.False(Game.Shows("lbl_achievement_title"));
 		Game.NoError();

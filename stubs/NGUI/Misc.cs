@@ -1,4 +1,4 @@
-// Replacement for NGUI (outside UI library, not served by any registry): UIRoot scaling, TweenPosition, UIDragObject and NGUITools.SetLayer, written from the game's calls.
+// Replacement for NGUI (outside UI library, not served by any registry): UIRoot scaling, TweenPosition, UIDragObject (moved by UICamera's drag) and NGUITools.SetLayer, written from the game's calls.
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
@@ -50,6 +50,27 @@ public class TweenPosition : MonoBehaviour
 public class UIDragObject : MonoBehaviour
 {
 	public bool restrictWithinPanel;
+
+	// Moves by the drag; with restrictWithinPanel its collider's area stays inside the parent panel's clip region, or covers it when larger.
+	void OnDrag(Vector2 delta)
+	{
+		Vector3 p = transform.localPosition + new Vector3(delta.x, delta.y, 0);
+		UIPanel panel = transform.parent == null ? null : transform.parent.GetComponent<UIPanel>();
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (restrictWithinPanel && panel != null && box != null)
+		{
+			Vector4 c = panel.baseClipRegion;
+			p.x = Keep(p.x, box.center.x, Mathf.Abs(box.size.x), c.x, c.z);
+			p.y = Keep(p.y, box.center.y, Mathf.Abs(box.size.y), c.y, c.w);
+		}
+		transform.localPosition = p;
+	}
+
+	static float Keep(float at, float center, float size, float clip, float clipSize)
+	{
+		float low = clip - clipSize / 2 + size / 2 - center, high = clip + clipSize / 2 - size / 2 - center;
+		return Mathf.Max(Mathf.Min(low, high), Mathf.Min(at, Mathf.Max(low, high)));
+	}
 }
 
 public static class NGUITools

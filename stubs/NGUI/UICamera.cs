@@ -1,4 +1,4 @@
-// Replacement for NGUI (outside UI library, not served by any registry): UICamera sends a touch to the nearest collider under it and lists what the drawing cameras show.
+// Replacement for NGUI (outside UI library, not served by any registry): UICamera sends a touch or a drag to the nearest collider under it and lists what the drawing cameras show.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -53,7 +53,8 @@ public class UICamera : MonoBehaviour
 		return pos == 0 || neg == 0;
 	}
 
-	public static void Touch(Vector2 screen)
+	// the object of the nearest live collider under that screen point, or null
+	static GameObject Hit(Vector2 screen)
 	{
 		lastTouchPosition = screen;
 		BoxCollider best = null;
@@ -85,11 +86,32 @@ public class UICamera : MonoBehaviour
 				}
 			}
 		}
-		if (best == null) return;
-		GameObject g = best.gameObject;
+		return best == null ? null : best.gameObject;
+	}
+
+	public static void Touch(Vector2 screen)
+	{
+		GameObject g = Hit(screen);
+		if (g == null) return;
 		g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		if (g) g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		if (g) g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A touch that moves dy screen pixels up (+) or down (-) over ten frames: the pressed object gets OnDrag (virtual pixels) each frame, then the release, no click.
+	public static void Drag(Vector2 screen, float dy)
+	{
+		GameObject g = Hit(screen);
+		if (g == null) return;
+		UIRoot root = Object.FindObjectOfType<UIRoot>();
+		float step = dy / 10 * (root == null ? 1 : root.activeHeight / (float)Screen.height);
+		g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		for (int i = 0; i < 10 && g; i++)
+		{
+			g.SendMessage("OnDrag", new Vector2(0, step), SendMessageOptions.DontRequireReceiver);
+			Engine.Frame();
+		}
+		if (g) g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static List<Drawn> ListDrawn()
