@@ -42,6 +42,7 @@ public class MenuTests
 		Game.Start();
 		Game.Press("s", 1);
 		Assert.Equal("1 / 8", Game.Label("lbl_image_ident"));
+		Assert.Single(Main.shop.Find<Slideshow>("Slideshow").children, c => c.gameObject.activeSelf);
 		Assert.Equal("100", Game.Label("lbl_price_left"));
 		Game.Click("shop_btn_coins_off");
 		Assert.Equal(TextManager.translate["not_enough_coins"], Game.Label("lbl_alert"));
@@ -355,6 +356,19 @@ public class MenuTests
 		Game.Click("unityads_btn_no_off");
 		// (moved 120 left with the popup by the square ad)
 		Assert.Equal(new[] { 313.5, 313.5 }, new[] { Where("lbl_increment_credit").x, Where("lbl_credit").x }.Select(v => Math.Round(v, 2)));
+		// a scaled group without a widget spans its widgets, each in the group's scale
+		GameObject g = new GameObject("group");
+		foreach (float at in new[] { 10f, 30f })
+		{
+			UISprite w = new GameObject("w").AddComponent<UISprite>();
+			w.pivot = UIWidget.Pivot.TopLeft;
+			w.width = w.height = 10;
+			w.transform.parent = g.transform;
+			w.transform.localPosition = new Vector3(at, -at, 0);
+		}
+		g.transform.localScale = new Vector3(2, 2, 1);
+		Assert.Equal(new Vector2(20, -20), g.TopLeft().Value);
+		Assert.Equal(new Vector2(60, 60), g.UISize().Value);
 		Game.NoError();
 	}
 
@@ -426,7 +440,7 @@ public class MenuTests
 		imp.atlas.AddSprite("a_img");
 		imp.textures = new Texture[] { SpotScene.Tex("bg") };
 		imp.screen = new Vector2(400, 200);
-		imp.data = new TextAsset("200,100\n 2\n# name,depth,x,y,w,h,image\n#\nbg,0,0,0,200,100,bg\nspot\t, 2,20, 10,30,40,x,a_img \n");
+		imp.data = new TextAsset("200,100\r\n 2\r\n# name,depth,x,y,w,h,image\r\n#\r\nbg,0,0,0,200,100,bg\r\nspot\t, 2,20, 10,30,40,x,a_img \r\n");
 		imp.Load();
 		Assert.Equal(new Vector2(200, 100), imp.size);
 		Assert.Equal(2, imp.layers.Length);
@@ -447,7 +461,7 @@ public class MenuTests
 		Game.Start();
 		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Languages", "zz.txt");
 		File.WriteAllText(file, "# test\nmsgid \"one\"\nmsgstr \"One line\"\n\nmsgid \"two\"\nmsgstr \"First\n  and second\"\n\n"
-			+ "msgid \"quote\"\n  msgstr \"Say \\\"hi\\\"\n!\"\n\nmsgid \"nl\"\nmsgstr \"a\\nb\"\n\n");
+			+ "msgid \"quote\"\n  msgstr \"Say \\\"hi\\\"\n!\"\n\nmsgid \"nl\"\nmsgstr \"a\\nb\"");
 		// Resources lists its folder once: forget that list so it sees the new file, and again once it is gone.
 		FieldInfo index = typeof(Resources).GetField("index", BindingFlags.NonPublic | BindingFlags.Static);
 		index.SetValue(null, null);

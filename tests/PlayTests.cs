@@ -197,7 +197,7 @@ public class PlayTests
 		Assert.Equal("0", Game.Label("LBL Help Quantity"));
 		Game.Press("h");
 		Assert.Equal(2, InGame.I.found_targets.Count);
-		Assert.Equal("No hints left. A new hint comes in 60 minutes.", Game.Label("lbl_alert"));
+		Assert.Equal("No hints left. A new hint comes in 56 minutes.", Game.Label("lbl_alert"));
 		HUD.I.lastHintUsed.Value -= 60;
 		Game.Wait(0.5f);
 		Assert.Equal("2", Game.Label("LBL Help Quantity"));
@@ -224,6 +224,7 @@ public class PlayTests
 	public void PauseStopsTheClockContinueHomeAndBack()
 	{
 		Play(MagmaMenu.MODE_CLASSIC);
+		Assert.True(Automata.I.IsActiveLayer(SpotScene.L_HUD));
 		Game.Press("p");
 		Assert.Equal(Main.pause, Game.Popup);
 		float t = HUD.I.TotalTime();
@@ -236,6 +237,8 @@ public class PlayTests
 		Assert.Equal(Main.pause, Game.Popup);
 		Game.Click("pause_btn_home_off");
 		Assert.Equal(Main.home, Game.Current);
+		Assert.Equal(SpotScene.L_Home, (int)Automata.I.active_layer);
+		Assert.Equal(0, SuckLess.Get<UIPanel>(SuckLess.Get(Main.ingame, "Camera"), "Panel").alpha);
 		Game.Press("escape");
 		Assert.Equal(Main.quit, Game.Current);
 		Game.Press("b");
@@ -310,6 +313,9 @@ public class PlayTests
 		Game.Press("N", 2);
 		Assert.Null(Game.Popup);
 		Assert.Empty(InGame.I.found_targets);
+		HUD.I.Found(2);
+		HUD.I.Found(0);
+		Assert.DoesNotContain(UICamera.ListDrawn(), d => d.name == "F0");
 		Game.NoError();
 
 		Play(MagmaMenu.MODE_FAST);

@@ -19,7 +19,7 @@ public class ButtonSprite : MonoBehaviour {
 
     public Color lbl_color = new Color(162,215,251, 255) / 255f;
     public Color lbl_pressed = new Color(255, 191,46,255) / 255f;
-    public Color lbl_inactv = new Color(100f, 100f, 100f, 1f);
+    public Color lbl_inactv = new Color(100f, 100f, 100f, 255f) / 255f;
     static System.Action ou;
     public System.Action fallback = delegate {} ;
 

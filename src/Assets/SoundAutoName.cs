@@ -10,6 +10,6 @@ public class SoundAutoName : MonoBehaviour {
 	/// </summary>
 	void Start() {
 		AudioSource s = SuckLess.Get<AudioSource>(gameObject);
-		gameObject.name = s.name;
+		gameObject.name = s.clip.name;
 	}
 }

@@ -40,9 +40,9 @@ public class StackChildren : MonoBehaviour {
 		Vector3 collSize = box.size;
 		Vector3 collCenter = box.center;
 		collSize.x=xMax;
-		collSize.y=y;
+		collSize.y=-y-space;
 		collCenter.x=xMin+xMax/2;
-		collCenter.y=y/2;
+		collCenter.y=(y+space)/2;
 
 		box.size=collSize;
 		box.center=collCenter;

@@ -131,7 +131,7 @@ public class TextManagerOld : MonoBehaviour {
 			textTable.Clear();
 			reftable.Clear();
 		}
-		StringReader sr = new StringReader(text.text);
+		StringReader sr = new StringReader(text.text + "\n\n"); // a blank line ends the last pair too
 		string id=null;
 		string trad=null;
 		string ln;

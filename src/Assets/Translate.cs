@@ -18,9 +18,8 @@ public class Translate : MonoBehaviour {
 			string l=TextManagerOld.I.lang;
 			lang = l;		}
 		string t = lbl.text;
-		t=t.ToLower();
 		if (SuckLess.IsEmpty(id))
-			id=TextManagerOld.FindId(t);
+			id=TextManagerOld.FindId(t.ToLower());
 		if (! SuckLess.IsEmpty(id))
 			t = TextManager.translate[id];
 		translation=t;

@@ -38,6 +38,7 @@ public class Ads : MonoBehaviour
 		else if(a == Main.ingame && goodjob_hide)
 		{
 			D.ShowAds(1);
+			visible = 1;
 			has_square = true;
 		}
 		else

@@ -75,7 +75,7 @@ public class AnimLive : MonoBehaviour
 			g = copyOf.g;
 			if(inverseCopy)
 			{
-				f = 1-f;
+				f = -f;
 			}
 			offset = copyOf.offset;
 			appear = copyOf.appear;

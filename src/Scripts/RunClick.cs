@@ -79,13 +79,13 @@ public static class GameObjectExtension
 	}
 	public static RunClick OnClick(this GameObject g, string key)
 	{
-		RunClick comp = g.Add<RunClick>();
 		RunClick comp2 = g.GetComponent<RunClick>();
 		if (comp2 != null)
 		{
 			comp2.default_key = key;
 			return comp2;
 		}
+		RunClick comp = g.Add<RunClick>();
 		comp.default_key = key;
 		return comp;
 	}

@@ -60,7 +60,7 @@ public class SpotScreenshot : MonoBehaviour {
         int max_width = 800;
         
         int w = max_width;
-        int h = (int)Mathf.Ceil(w * height / width);
+        int h = (int)Mathf.Ceil(w * height / (float)width);
 
         if (Screen.width != w || Screen.height != h)
         {

@@ -58,7 +58,7 @@ public static class Extend_UIWidget
 			if (!opt.HasValue) continue;
 			if (!r.HasValue)
 			{
-				r = opt;
+				r = new Vector2(opt.Value.x * scale.x, opt.Value.y * scale.y);
 				continue;
 			}
 			
@@ -82,6 +82,7 @@ public static class Extend_UIWidget
 			return w.BottomRight();
 		}
 		
+		Vector3 scale = g.transform.localScale;
 		Vector2? r = null;
 		foreach (Transform c in g.transform)
 		{
@@ -89,11 +90,13 @@ public static class Extend_UIWidget
 			if (!opt.HasValue) continue;
 			if (!r.HasValue)
 			{
-				r = opt;
+				r = new Vector2(opt.Value.x * scale.x, opt.Value.y * scale.y);
 				continue;
 			}
 			
 			Vector2 t = opt.Value;			
+			t.x *= scale.x;
+			t.y *= scale.y;
 			Vector2 cur = r.Value;			
 			cur.x = Mathf.Max(cur.x,t.x);
 			cur.y = Mathf.Min(cur.y,t.y);

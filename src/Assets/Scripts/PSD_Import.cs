@@ -89,7 +89,7 @@ public class PSD_Import : MonoBehaviour
 			obj.w = Parse(toks[4]);
 			obj.h = Parse(toks[5]);			
 			
-			obj.image = toks[size - 1].Replace(" ", string.Empty).Replace("\t", string.Empty);
+			obj.image = toks[size - 1].Replace(" ", string.Empty).Replace("\t", string.Empty).Replace("\r", string.Empty);
 			obj.name = toks[0];
 			obj.root = this;
 			obj.Static = Static;

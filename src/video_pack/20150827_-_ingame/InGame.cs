@@ -66,7 +66,7 @@ public class InGame: Stage {
    public override void OnLeave() {
       Automata.I.SetState(HUD.I.gameObject, false);
       HUD.I.OnLeave();
-      base.OnEnter();
+      base.OnLeave();
    }
 
    float prev_top_x = -1000;

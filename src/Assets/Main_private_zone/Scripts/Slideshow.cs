@@ -27,8 +27,8 @@ public class Slideshow : MonoBehaviour {
 			children.Add(child);
 			n++;
 		}
-		current=0;
-		SetCurrent(current, 0);
+		current=-1;
+		SetCurrent(0, 0);
 
 	}
 

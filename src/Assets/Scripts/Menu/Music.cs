@@ -97,7 +97,7 @@ public class Music : MonoBehaviour
 	}
 	IEnumerator DoFade(Media.Music m, bool state, Func<float,float> map)
 	{
-		float start = Time.time;
+		float start = Time.time + (state ? fade_time : 0F);
 		if (state) yield return new WaitForSeconds (fade_time);
 		if (state) {
 			m.Play();

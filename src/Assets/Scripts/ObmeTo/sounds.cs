@@ -210,7 +210,7 @@ public class AudioPlayerEx
 
 	public static bool isThisSoundPlaying(AudioClipEx clip)
 	{
-		if(!soundEnabled)
+		if(!(clip is Music ? musicEnabled : soundEnabled))
 			return false;
 		foreach(AudioSource audio in listAudio)
 		{
@@ -317,6 +317,7 @@ public class AudioPlayerEx
 	public static void stopMusic(float fade)
 	{
 		if(fade > 0) {
+			timeCur = 0;
 			fadeStop = true;
 			timeFade = fade;
 		} else {

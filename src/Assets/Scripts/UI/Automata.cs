@@ -56,7 +56,7 @@ public class Automata : MonoBehaviour
 	
 	public bool IsActiveLayer (int layer)
 	{
-	    return (active_layer == layer) || (active_layer == LayerMask.NameToLayer("InGame") && (active_layer == LayerMask.NameToLayer("HUD")));
+	    return (active_layer == layer) || (active_layer == LayerMask.NameToLayer("InGame") && (layer == LayerMask.NameToLayer("HUD")));
 	}
 
     public void Alert (string msg)
@@ -187,8 +187,8 @@ public class Automata : MonoBehaviour
 				SetState(old, false);
 			if (current != null)
 			{
-                active_layer = current.layer;
-                SuckLess.Get<UICamera>(current, "Camera").eventReceiverMask = (1 << active_layer);
+                active_layer = stage.layer;
+                SuckLess.Get<UICamera>(stage, "Camera").eventReceiverMask = (1 << active_layer);
             }
             
             };
@@ -227,10 +227,7 @@ public class Automata : MonoBehaviour
                  
                  popupPromo.showPromo ();
               }
-              else if(popupPromo.PromoForSpot == 1 && Pref.I.clickPromo.Value ||
-                       popupPromo.PromoForSpot == 2 && Pref.I.clickPromo2.Value ||
-                       popupPromo.PromoForSpot == 3 && Pref.I.clickPromo3.Value ||
-                       (popupPromo.PromoForSpot < 1 || popupPromo.PromoForSpot > 3) && Pref.I.clickPromo.Value)
+              else
               {
                  if(popupPromo.isShow == true)
                     popupPromo.hidePromo();

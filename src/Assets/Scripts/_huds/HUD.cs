@@ -101,7 +101,7 @@ public class HUD : Stage
             if (helpers.Value <= 0) {
                 Extend_Sound.P(MakeSound.I.sfx_ingame_wrong);
                 string ts = TextManager.translate["no_hints"];
-		long ts2 = 60L - (last_hint_used_now - lastHintUsed.Value);
+		long ts2 = 56L - (last_hint_used_now - lastHintUsed.Value);
                 ts = ts.Replace("XXX", "" + ts2);
                 Automata.I.Alert(ts);
             } else {
@@ -163,7 +163,7 @@ public class HUD : Stage
             Vector3 front;
             UISprite sfi;
 
-		    Vector3 newpos = Vector3.Lerp(frefP, zz, (float)j/(nb-1));
+		    Vector3 newpos = Vector3.Lerp(frefP, zz, nb > 1 ? (float)j/(nb-1) : 0);
 			spot_front.transform.localPosition = newpos;
 			front = newpos;
 
@@ -428,7 +428,7 @@ public class HUD : Stage
             found[i] = b;
             GameObject root = SuckLess.RecChild(gameObject, "F" + i);
             UISprite s = SuckLess.Get<UISprite>(root);
-            s.alpha = 1;
+            s.alpha = b ? 1 : 0;
         }
     }
 

@@ -180,10 +180,12 @@ public class D
 	}
 	public static void PrivacyPolicy()
 	{		
+		if (Plugin == null) { return; }
 		Plugin.OnPrivacy();
 	}
 	public static void Newsletter()
 	{
+		if (Plugin == null) { return; }
 		string url = PluginScript.Instance.newsletterURl;
 		Application.OpenURL(url);
 	}
