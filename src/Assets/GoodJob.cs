@@ -42,7 +42,7 @@ public class GoodJob : Stage {
         // First Game is always Solo and Easy
         if(MagmaMenu.I.first_game.Value) {
             MagmaMenu.I.first_game.Value = false;
-            SuckLess.Get<ModeScreen>(Main.mode).mode.selection = 0;
+            SuckLess.Get<ModeScreen>(Main.mode).mode.selection = MagmaMenu.MODE_CLASSIC;
         }
 
         if(lbl_errors != null) lbl_errors.text = HUD.I.nb_errors + " errors";
@@ -118,15 +118,15 @@ public class GoodJob : Stage {
             var p1_wins = HUD.I.nb_found_p1 > HUD.I.nb_found_p2;
             if(equality) {
                 Achievements.I.nb_2players_equality.Value++;
-                highlight_left.star = highlight_right.star = 2;
+                highlight_left.star = highlight_right.star = StarFace.OK;
             }
             else if(p1_wins) {
-                highlight_left.star = 4;
-                highlight_right.star = 0;
+                highlight_left.star = StarFace.WINNER;
+                highlight_right.star = StarFace.LOOSER;
             }
             else {
-                highlight_left.star = 0;
-                highlight_right.star = 4;
+                highlight_left.star = StarFace.LOOSER;
+                highlight_right.star = StarFace.WINNER;
             }
             if(!equality) {
                 if(HUD.I.nb_found_p1 == 0 || HUD.I.nb_found_p2 == 0) {

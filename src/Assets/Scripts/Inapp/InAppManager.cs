@@ -47,14 +47,14 @@ public class InAppManager : MonoBehaviour
 		if(Amazon.IS_AMAZON)
 			return;
 
-		if(inAppReady && !string.IsNullOrEmpty(PluginScript.Instance.listInApp[0].price) && pack001_price == PluginScript.Instance.listInApp[0].price)
+		if(inAppReady && !string.IsNullOrEmpty(PluginScript.Instance.listInApp[idPack001].price) && pack001_price == PluginScript.Instance.listInApp[idPack001].price)
 			return;
 
 		bool val = true;
 		for(int i = 0 ; i < PluginScript.Instance.listInApp.Count ; ++i) {
 			if(string.IsNullOrEmpty(PluginScript.Instance.listInApp[i].price)) {
 				val = false;
-			} else if(i == 0) {
+			} else if(i == idPack001) {
 				pack001_price = PluginScript.Instance.listInApp[i].price;
 			} else {
 				Loader.I.FindLevel(PluginScript.Instance.listInApp[i].identifier).price = PluginScript.Instance.listInApp[i].price;

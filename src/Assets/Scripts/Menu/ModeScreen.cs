@@ -83,11 +83,11 @@ public class ModeScreen : MonoBehaviour
 		string title_id = "Choose Mode";
 		switch (m)
 		{
-		case 0: title_id = "Time Attack"; break;
-		case 2: title_id = "Blind"; break;
-		case 4: title_id = "Illimited Time"; break;
-		case 3: title_id = "Two Players"; break;
-		case 1: title_id = "Fast"; break;
+		case MagmaMenu.MODE_CLASSIC: title_id = "Time Attack"; break;
+		case MagmaMenu.MODE_BLIND: title_id = "Blind"; break;
+		case MagmaMenu.MODE_FREE: title_id = "Illimited Time"; break;
+		case MagmaMenu.MODE_TWO_PLAYERS: title_id = "Two Players"; break;
+		case MagmaMenu.MODE_FAST: title_id = "Fast"; break;
 		default: title_id = "???"; break;
 		}
 		

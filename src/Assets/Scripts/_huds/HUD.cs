@@ -97,7 +97,7 @@ public class HUD : Stage
 
         RunClick c = GameObjectExtension.OnClick(help, "h");
         c.NoSound().Run += () => {
-	    long last_hint_used_now = DateTime.Now.Ticks / (60L * 1000L * 1000L * 10L); // whole minutes
+	    long last_hint_used_now = DateTime.Now.Ticks / TimeSpan.TicksPerMinute; // whole minutes
             if (helpers.Value <= 0) {
                 Extend_Sound.P(MakeSound.I.sfx_ingame_wrong);
                 string ts = TextManager.translate["no_hints"];
@@ -255,7 +255,7 @@ public class HUD : Stage
     void Update()
     {
 
-     long last_hint_used_now = DateTime.Now.Ticks / (60L * 1000L * 1000L * 10L);
+     long last_hint_used_now = DateTime.Now.Ticks / TimeSpan.TicksPerMinute;
 
 		if (last_hint_used_now - lastHintUsed.Value > 55)
 		{
