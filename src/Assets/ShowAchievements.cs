@@ -30,7 +30,7 @@ public class ShowAchievements : MonoBehaviour {
 	IEnumerator DoShow(string txt) {
 		showing_achievement=true;
 		yield return new WaitForSeconds(wait_before);
-		GameObject go = (GameObject)Instantiate(prefab_achievement);
+		GameObject go = Instantiate(prefab_achievement);
 		go.transform.parent=panel.transform;
 		go.transform.localScale=new Vector3(0.4f, 0.4f, 1);
 		float d=5;

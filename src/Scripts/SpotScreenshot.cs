@@ -74,6 +74,6 @@ public class SpotScreenshot : MonoBehaviour {
         int max_width = 800;
         string container = name + ".png";
         Debug.Log("Screenshot at " + container);
-        Application.CaptureScreenshot(container, (int)Mathf.Ceil(((float)width / (float)max_width)));
+        Application.CaptureScreenshot(container, (int)Mathf.Ceil((float)width / max_width));
     }
 }

@@ -38,7 +38,7 @@ public class SpotUI : MonoBehaviour {
         float new_w = Mathf.Ceil(sw / ratio);
         w = (int)new_w;
         h = (int)new_h;
-        r = (float)h / (float)sh;
+        r = (float)h / sh;
         size = new Vector2(w, h);
         screen_size = new Vector2(sw, sh);
     }

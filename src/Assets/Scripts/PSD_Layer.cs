@@ -85,8 +85,8 @@ public class PSD_Layer : MonoBehaviour
 		}		
 		if (name.Length > 3)
 		{
-			string toks = name.Substring(0, 3);			
-			is_label = toks.ToLower() == "lbl";
+			string prefix = name.Substring(0, 3);			
+			is_label = prefix.ToLower() == "lbl";
 			
 			if (name.Contains("play_on") || name.Contains("continue_on"))
 			{
@@ -167,7 +167,7 @@ public class PSD_Layer : MonoBehaviour
 		bool is_sprite = false;
 		if (!has_root)
 		{
-			UILabel label = gameObject.GetComponent<UILabel>();;
+			UILabel label = gameObject.GetComponent<UILabel>();
 			UISprite sprite = gameObject.GetComponent<UISprite>();
 			UITexture texture = gameObject.GetComponent<UITexture>();
 			is_label = label != null;

@@ -33,10 +33,10 @@ public class PrivateZone : Stage {
 		btn_achievement = this.gameObject.RecChild("BTN Achievements");
 		btn_myImages = this.gameObject.RecChild("BTN My Images");
 		
-		btn_achievement.gameObject.OnClick("a").Run+=delegate(){
+		btn_achievement.OnClick("a").Run+=delegate(){
 			ShowTab(false);
 		};
-		btn_myImages.gameObject.OnClick("i").Run+=delegate(){
+		btn_myImages.OnClick("i").Run+=delegate(){
 			ShowTab(true);
 		};
 		
@@ -95,32 +95,26 @@ public class PrivateZone : Stage {
 	void Update() {
 
 		if(btnspr_myImages==null) {
-			ButtonSprite foundMyImages = this.gameObject.RecChild("BTN My Images").Get<ButtonSprite>();
-			btnspr_myImages=foundMyImages;
+			btnspr_myImages=this.gameObject.RecChild("BTN My Images").Get<ButtonSprite>();
 		}
 		
 		if(btnspr_achievs==null) {
-			ButtonSprite foundAchiev = this.gameObject.RecChild("BTN Achievements").Get<ButtonSprite>();
-			btnspr_achievs=foundAchiev;
+			btnspr_achievs=this.gameObject.RecChild("BTN Achievements").Get<ButtonSprite>();
 		}
 
-		ButtonSprite bsMyImages = btnspr_myImages;
-		ButtonSprite bsAchiev = btnspr_achievs;
-		
 		if(visibleImages) {
-			bsMyImages.state=1;
+			btnspr_myImages.state=1;
 		} else {
-			bsAchiev.state=1;
+			btnspr_achievs.state=1;
 		}
 
 		if(panelMyImages==null) {
 			panelMyImages = this.gameObject.Find<Slideshow>("Panel My Images");
 		}
-		Slideshow panel = panelMyImages;
-		if(!panel.children.Contains(panel.current)) {
+		if(!panelMyImages.children.Contains(panelMyImages.current)) {
 			return;
 		}
-		Transform ct = panel.children[panel.current];
+		Transform ct = panelMyImages.children[panelMyImages.current];
 		if(!ct) {
 			return;
 		}

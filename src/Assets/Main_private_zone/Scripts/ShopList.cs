@@ -26,10 +26,8 @@ public class ShopList : MonoBehaviour {
 			return ;
 		}
 		should_refresh=false;
-		int n=0;
 		foreach(Transform child in transform) {
 			Object.Destroy(child.gameObject);
-			n++;
 		}
 		Load();
 		Slideshow ss = this.gameObject.GetComponent<Slideshow>();
@@ -48,7 +46,6 @@ public class ShopList : MonoBehaviour {
 		int i = 0;
 
 		textures = new Texture[n];
-		i=0;
 		foreach(var level in Loader.I.levels) {
 			if(level.available.Value==private_zone) {
 				textures[i]=level.background;

@@ -22,10 +22,8 @@ public class Slideshow : MonoBehaviour {
 	IEnumerator DoRefresh() {
 		yield return new WaitForSeconds(0.1f);
 		children = new List<Transform>();
-		int n=0;
 		foreach(Transform child in transform) {
 			children.Add(child);
-			n++;
 		}
 		current=-1;
 		SetCurrent(0, 0);
@@ -127,8 +125,8 @@ public class Slideshow : MonoBehaviour {
 		focus.transform.position = target.transform.position;
 		focus.transform.localScale = target.transform.localScale;
 		
-		UIWidget xx = focus.gameObject.Get<UIWidget>();
-		xx.width=target.ui_width;
-		xx.height=target.ui_height;
+		UIWidget widget = focus.gameObject.Get<UIWidget>();
+		widget.width=target.ui_width;
+		widget.height=target.ui_height;
 	}
 }

@@ -84,12 +84,11 @@ public class InAppManager : MonoBehaviour
 		if(Amazon.IS_AMAZON)
 			return;
 
-		string cible = id;
-		D.track("InApp/tryBuy/" + cible);
+		D.track("InApp/tryBuy/" + id);
 		string title = TextManager.translate[id == pack001 ? "inapp_all_title" : "inapp_image_title"];
 		string desc = TextManager.translate[id == pack001 ? "inapp_all_desc" : "inapp_image_desc"];
-		Debug.Log("BuyInApp of inappID: " + cible);
-		PluginScript.Instance.showBuyFeature(cible, title, desc, "Purchase: " + title);
+		Debug.Log("BuyInApp of inappID: " + id);
+		PluginScript.Instance.showBuyFeature(id, title, desc, "Purchase: " + title);
 	}
 
 	public static string string_of_bool(bool b)

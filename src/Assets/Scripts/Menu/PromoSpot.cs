@@ -71,8 +71,7 @@ public class PromoSpot : MonoBehaviour
         if(PromoForSpot <= icons.Length)
             icon.mainTexture = icons[PromoForSpot-1];
     
-        int promoToShow = 1;
-        promoToShow = (1 < (int)currentGame)?  1 : 2;
+        int promoToShow = (1 < (int)currentGame)?  1 : 2;
         shopPromo[0].mainTexture = shopPromoImages[promoToShow-1];
         
         promoToShow = (2 < (int)currentGame)? 2 : 3;

@@ -101,8 +101,8 @@ public class HUD : Stage
             if (helpers.Value <= 0) {
                 Extend_Sound.P(MakeSound.I.sfx_ingame_wrong);
                 string ts = TextManager.translate["no_hints"];
-		long ts2 = 56L - (last_hint_used_now - lastHintUsed.Value);
-                ts = ts.Replace("XXX", "" + ts2);
+		long wait_minutes = 56L - (last_hint_used_now - lastHintUsed.Value);
+                ts = ts.Replace("XXX", "" + wait_minutes);
                 Automata.I.Alert(ts);
             } else {
                 helpers.Value -= 1;
@@ -134,49 +134,32 @@ public class HUD : Stage
         foreach (Transform t in root.transform)
 	    Destroy(t.gameObject);
 
-        int[] a = new int[nb];
-        for (int i = 0; i < nb; i++)
-		    a [i] = i;
-
-
-
-
         GameObject rref = SuckLess.RecChild(gameObject, "ingame_spot_blue_on");
         GameObject fref = SuckLess.RecChild(gameObject, "ingame_spot_bg");
-        GameObject xref = fref;
 
-        Vector3 frefP = xref.transform.localPosition;
+        Vector3 frefP = fref.transform.localPosition;
         int fw = SuckLess.Get<UISprite>(fref).width;
-        Vector3 zz = new Vector3(SpotUI.width - frefP.x - fw, frefP.y, frefP.z);
+        Vector3 lastP = new Vector3(SpotUI.width - frefP.x - fw, frefP.y, frefP.z);
         Vector3 disp = fref.transform.localPosition - rref.transform.localPosition;
         Vector3 one = new Vector3(1, 1, 1);
         for (int i = 0; i < nb; i++) {
-            int j = a[i];
-
-            GameObject spot_front = Instantiate(xref) as GameObject;
+            GameObject spot_front = Instantiate(fref);
             spot_front.name = ("M" + i);
             Destroy(SuckLess.Get<PSD_Layer>(spot_front));
             spot_front.transform.parent = root.transform;
             spot_front.transform.localScale = one;
 
-
-            Vector3 front;
-            UISprite sfi;
-
-		    Vector3 newpos = Vector3.Lerp(frefP, zz, nb > 1 ? (float)j/(nb-1) : 0);
+		    Vector3 newpos = Vector3.Lerp(frefP, lastP, nb > 1 ? (float)i/(nb-1) : 0);
 			spot_front.transform.localPosition = newpos;
-			front = newpos;
 
+            SuckLess.Get<UISprite>(spot_front).alpha = 1.0f;
 
-            sfi = SuckLess.Get<UISprite>(spot_front);
-            sfi.alpha = 1.0f;
-
-            GameObject spot_back = Instantiate(rref) as GameObject;
+            GameObject spot_back = Instantiate(rref);
             Destroy(SuckLess.Get<PSD_Layer>(spot_back));
             spot_back.name = "F" + i;
             spot_back.transform.parent = root.transform;
             spot_back.transform.localScale = one;
-            spot_back.transform.localPosition = front - disp;
+            spot_back.transform.localPosition = newpos - disp;
 			SuckLess.Get<UISprite>(spot_back).alpha = 0;
 
 			if (MagmaMenu.I.mode == (int)GameMode.GAME_MODE_CLASSIC)
@@ -298,11 +281,10 @@ public class HUD : Stage
             gameObject_UICamera = SuckLess.Get<UICamera>(gameObject, "Camera");
         }
 
-        UICamera c = gameObject_UICamera;
         if (b) {
-            c.eventReceiverMask = (LayerMask) 0;
+            gameObject_UICamera.eventReceiverMask = 0;
         } else {
-            c.eventReceiverMask = (LayerMask) (1 << gameObject.layer);
+            gameObject_UICamera.eventReceiverMask = 1 << gameObject.layer;
         }
         if (lbl_help_quantity == null) {
             lbl_help_quantity = SuckLess.Find<UILabel>(this, "LBL Help Quantity");
@@ -325,8 +307,6 @@ public class HUD : Stage
         if (remaining < 0) {
 			InGame.I.TimeOver ();
         }
-
-	    bool fast = (MagmaMenu.I.mode == (int) GameMode.GAME_MODE_ULTRA_TIME);
 
         // if a popup is there, even the main menu, stop clock sound
         if (Automata.I.popup == Main.pause) {
@@ -497,10 +477,8 @@ public class HUD : Stage
     public AudioSource TheClock()
     {
 	bool fast = (MagmaMenu.I.mode == (int) GameMode.GAME_MODE_ULTRA_TIME);
-	AudioSource theclock = fast 
+	return fast 
 	    ? MakeSound.I.sfx_ingame_clockfast 
 	    : MakeSound.I.sfx_ingame_clock;
-		
-	return theclock;
     }
 }
