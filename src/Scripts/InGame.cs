@@ -91,8 +91,8 @@ public class InGame: Stage {
       DeleteAll(Lp);
       DeleteAll(Rp);
 
-      lpsd = SuckLess.Get<PSD_Import>(Lp.gameObject, "Contents");
-      rpsd = SuckLess.Get<PSD_Import>(Rp.gameObject, "Contents");
+      lpsd = SuckLess.Get<PSD_Import>(Lp, "Contents");
+      rpsd = SuckLess.Get<PSD_Import>(Rp, "Contents");
 
       lpsd.Static = true;
       rpsd.Static = true;
@@ -267,7 +267,6 @@ public class InGame: Stage {
       if (transition) return false;
       transition = true;
       {
-      float tl = ANIM_TIME;
       Panel to_react = SuckLess.Get<Panel>(left);
       to_react.enabled = false;
       Tween ct = SuckLess.Add<Tween>(left);
@@ -276,7 +275,7 @@ public class InGame: Stage {
       if (swap) {
          Vector3 tmp = to; to = from; from = tmp;
          }
-      ct.Length = tl;
+      ct.Length = ANIM_TIME;
       ct.Run += (dt) => {
          dt = 1f - dt;
          dt *= dt;
@@ -289,7 +288,6 @@ public class InGame: Stage {
       ct.Init();
       }
       {
-      float tl = ANIM_TIME;
       Panel to_react = SuckLess.Get<Panel>(right);
       to_react.enabled = false;
       Tween ct = SuckLess.Add<Tween>(right);
@@ -299,7 +297,7 @@ public class InGame: Stage {
          Vector3 tmp = to; to = from; from = tmp;
          }
 
-      ct.Length = tl;
+      ct.Length = ANIM_TIME;
       ct.Run += (dt) => {
          dt = 1f - dt;
          dt *= dt;
@@ -327,8 +325,8 @@ public class InGame: Stage {
          return;
 
       PSD_Import[] bs = new PSD_Import[] { lpsd, rpsd };
-      bool i = SuckLess.Get<Panel>(g).side;
-      int k = i ? 0 : 1;
+      bool is_left = SuckLess.Get<Panel>(g).side;
+      int k = is_left ? 0 : 1;
       PSD_Import not_g = bs[1 - k];
 
       // Got the right background of the current layer
@@ -355,7 +353,7 @@ public class InGame: Stage {
             }
          }
       if (m < tm && td != null)
-         Found(td, i, false);
+         Found(td, is_left, false);
       else
          Error(g);
       }
@@ -395,8 +393,8 @@ public class InGame: Stage {
 
       GameObject[] wins = new GameObject[] {Instantiate(prefab_error), Instantiate(prefab_error)};
       PSD_Import[] bs = new PSD_Import[] { lpsd, rpsd };
-      bool i = SuckLess.Get<Panel>(g).side;
-      int k = i ? 0 : 1;
+      bool is_left = SuckLess.Get<Panel>(g).side;
+      int k = is_left ? 0 : 1;
       PSD_Import not_g = bs[1 - k];
 
       // Got the right background of the current layer
@@ -450,26 +448,26 @@ public class InGame: Stage {
       GameObject[] wins = new GameObject[] {Instantiate(prefab_found2), Instantiate(prefab_found2)};
       PSD_Import[] bs = new PSD_Import[] { lpsd, rpsd };
 
-      string red = "ingame_spot_blue", green = "ingame_spot_blue", blue = green;
+      string left_mark = "ingame_spot_blue", right_mark = "ingame_spot_blue";
       if (cheated) {
-         green = blue = red = "ingame_spot_red";
+         right_mark = left_mark = "ingame_spot_red";
          }
       else {
          if (!mode.two_players) {
             is_left = true;
          }
          else if (is_left) {
-            blue = "ingame_spot_green";
-            red = "ingame_spot_grey";
+            right_mark = "ingame_spot_green";
+            left_mark = "ingame_spot_grey";
             }
          else {
-            red = "ingame_spot_blue";
-            blue = "ingame_spot_grey";
+            left_mark = "ingame_spot_blue";
+            right_mark = "ingame_spot_grey";
             }
          }
 
-      SuckLess.Get<UISprite>(wins[0]).spriteName = red;
-      SuckLess.Get<UISprite>(wins[1]).spriteName = blue;
+      SuckLess.Get<UISprite>(wins[0]).spriteName = left_mark;
+      SuckLess.Get<UISprite>(wins[1]).spriteName = right_mark;
 
       for (int q = 0; q < wins.Length; q++) {
          GameObject win = wins[q];
@@ -485,9 +483,9 @@ public class InGame: Stage {
          
          Vector3 center = win.transform.position;
 
-         UISprite ev3 = win.GetComponent<UISprite>();
-         if (ev3 != null) {
-            ev3.depth = 100;
+         UISprite sprite = win.GetComponent<UISprite>();
+         if (sprite != null) {
+            sprite.depth = 100;
             }
          else {
             win.transform.parent = FX.transform;

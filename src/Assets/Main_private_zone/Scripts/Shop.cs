@@ -268,21 +268,13 @@ public class Shop : MonoBehaviour {
 	}
 
 	int tab;
-	Slideshow xs1;
-	Slideshow xs2;
 
 	void Update() {
 		VisualTabRender();
-		if(xs1==null) {
-			xs1=Main.shop.Find<Slideshow>("Slideshow");
-		}
-		if(xs2==null) {
-			xs2=Main.shop.Find<Slideshow>("Slideshow Pack");
-		}
 		if(tab==0) {
-			shop_list = xs1;
+			shop_list = slideshow;
 		} else if(tab==1) {
-			shop_list = xs2;
+			shop_list = slideshowPack;
 		}
 		
 		if(!shop_list) {
@@ -292,16 +284,16 @@ public class Shop : MonoBehaviour {
 		
 		if(tab==1 && OwnAllImages()) {
 			count=0;
-			xs2.Visible(false);
-			xs1.Visible(false);
+			slideshowPack.Visible(false);
+			slideshow.Visible(false);
 		}
 		else if(tab==0) {
-			xs2.Visible(false);
-			xs1.Visible(true);
+			slideshowPack.Visible(false);
+			slideshow.Visible(true);
 		}
 		else if(tab==1) {
-			xs1.Visible(false);
-			xs2.Visible(true);
+			slideshow.Visible(false);
+			slideshowPack.Visible(true);
 		}
 		shop_next = this.Find<ButtonSprite>("BTN Shop Next");
 		shop_prev = this.Find<ButtonSprite>("BTN Shop Prev");
@@ -373,7 +365,7 @@ public class Shop : MonoBehaviour {
 		if(tab==0) {
 			lbl_image_ident.text = ""+(slideshow.current+1)+" / "+count;
 		} else if(slideshowPack.current==0) {
-			int nbimages = xs1.children.Count;
+			int nbimages = slideshow.children.Count;
 			string imgword = nbimages==1? TextManager.translate["image"] : TextManager.translate["images"];
 			lbl_image_ident.text = nbimages+" "+imgword;
 			ps_pricep.GetComponent<Translate>().id=price;
