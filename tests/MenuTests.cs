@@ -1,4 +1,4 @@
-// Jobs 10-22 of ../shared/jobs.md (shop, purchases, menus, services, ads, promo, quit, memory, screenshots, layout)
+// The shop, purchases, menus, services, ads, promo, quit, memory, screenshots and layout
 // played through the host's scene, then the rules they rest on.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 2-9 of ../shared/jobs.md played through the host's scene, then the rules they rest on.
+// A game (first game, modes, finds and misses, hints, time, pause, results) played through the host's scene, then the rules it rests on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -112,10 +112,10 @@ public class PlayTests
 
 	static int Minutes()
 	{
-		return (int)(DateTime.Now.Ticks / (60L * 1000L * 1000L * 10L));
+		return (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute);
 	}
 
-	// === one test a job ===
+	// === playing ===
 
 	[Fact]
 	public void FirstGameIsEasyFreeOnAnOwnedImageWithThePointer()

@@ -1,9 +1,9 @@
-// One short test a job (../shared/jobs.md), played through the host's scene.
+// The game's start, played through the host's scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class StartTests
 {
 	[Fact]
 	public void StartShowsHomeWithMusicAndCoins()
