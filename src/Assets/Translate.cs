@@ -14,9 +14,7 @@ public class Translate : MonoBehaviour {
 	}
 	
 	void Update() { 
-		{
-			string l=TextManagerOld.I.lang;
-			lang = l;		}
+		lang = TextManagerOld.I.lang;
 		string t = lbl.text;
 		if (SuckLess.IsEmpty(id))
 			id=TextManagerOld.FindId(t.ToLower());

@@ -9,8 +9,8 @@ public class AlignOver : MonoBehaviour
 
 	void Update()
 	{
-		Func<Vector2?, Vector2> f = (out_next) =>
-			out_next.HasValue ? out_next.Value : Vector2.zero;
+		Func<Vector2?, Vector2> f = (corner) =>
+			corner.HasValue ? corner.Value : Vector2.zero;
 		Vector2 top_left = f(target.TopLeft());
 		Vector2 bottom_right = f(target.BottomRight());
 

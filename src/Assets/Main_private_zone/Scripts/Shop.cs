@@ -138,10 +138,10 @@ public class Shop : MonoBehaviour {
 					break;
 				}
 				
-				string x = "market://" +Automata.I.popupPromo.promoAndroidURL+"&referrer=utm_source%3D"+Automata.I.popupPromo.currentGame+"Shop%26utm_medium%3D"+Automata.I.popupPromo.currentGame+"Shop%26utm_campaign%3D"+Automata.I.popupPromo.currentGame+"Shop";
+				string url = "market://" +Automata.I.popupPromo.promoAndroidURL+"&referrer=utm_source%3D"+Automata.I.popupPromo.currentGame+"Shop%26utm_medium%3D"+Automata.I.popupPromo.currentGame+"Shop%26utm_campaign%3D"+Automata.I.popupPromo.currentGame+"Shop";
 				
-				Debug.Log(x);
-				Application.OpenURL(x);
+				Debug.Log(url);
+				Application.OpenURL(url);
 				PluginScript.Instance.track("ClickPromo/"+Automata.I.popupPromo.track+"/Shop");
 			}
 		};
@@ -297,9 +297,9 @@ public class Shop : MonoBehaviour {
 		}
 		shop_next = this.Find<ButtonSprite>("BTN Shop Next");
 		shop_prev = this.Find<ButtonSprite>("BTN Shop Prev");
-		bool visibleii = count>1;
-		shop_next.SetVisible(visibleii);
-		shop_prev.SetVisible(visibleii);
+		bool visible = count>1;
+		shop_next.SetVisible(visible);
+		shop_prev.SetVisible(visible);
 		
 		ButtonSprite bs_coins = this.Find<ButtonSprite>("BTN Buy With Coins");
 		ButtonSprite bs_money = this.Find<ButtonSprite>("BTN Buy With Money");

@@ -88,7 +88,7 @@ public class Automata : MonoBehaviour
         if (!usePromo)
         {
             //Destroy Popup Promo
-            DestroyImmediate(popupPromo.transform.parent.transform.parent.transform.parent.gameObject);
+            DestroyImmediate(popupPromo.transform.parent.parent.parent.gameObject);
             
             //Destroy Promo in Shop
             Slideshow ss = SuckLess.Find<Slideshow>( gameObject ,"Slideshow Pack");
@@ -311,10 +311,7 @@ public class Automata : MonoBehaviour
 				if (stage.name != "InGame")
 				    stage.SetActive(is_active);
 			};
-		if (is_active)
-			ne();
-		else
-			ne();
+		ne();
 		if (is_active)
 			stage.SendMessage("OnEnter", SendMessageOptions.DontRequireReceiver);
 	}
