@@ -47,14 +47,14 @@ public class InAppManager : MonoBehaviour
 		if(Amazon.IS_AMAZON)
 			return;
 
-		if(inAppReady && !string.IsNullOrEmpty(PluginScript.Instance.listInApp[idPack001].price) && pack001_price == PluginScript.Instance.listInApp[idPack001].price)
+		if(inAppReady && !string.IsNullOrEmpty(PluginScript.Instance.listInApp[0].price) && pack001_price == PluginScript.Instance.listInApp[0].price)
 			return;
 
 		bool val = true;
 		for(int i = 0 ; i < PluginScript.Instance.listInApp.Count ; ++i) {
 			if(string.IsNullOrEmpty(PluginScript.Instance.listInApp[i].price)) {
 				val = false;
-			} else if(i == idPack001) {
+			} else if(i == 0) {
 				pack001_price = PluginScript.Instance.listInApp[i].price;
 			} else {
 				Loader.I.FindLevel(PluginScript.Instance.listInApp[i].identifier).price = PluginScript.Instance.listInApp[i].price;
@@ -84,11 +84,12 @@ public class InAppManager : MonoBehaviour
 		if(Amazon.IS_AMAZON)
 			return;
 
-		D.track("InApp/tryBuy/" + id);
+		string cible = id;
+		D.track("InApp/tryBuy/" + cible);
 		string title = TextManager.translate[id == pack001 ? "inapp_all_title" : "inapp_image_title"];
 		string desc = TextManager.translate[id == pack001 ? "inapp_all_desc" : "inapp_image_desc"];
-		Debug.Log("BuyInApp of inappID: " + id);
-		PluginScript.Instance.showBuyFeature(id, title, desc, "Purchase: " + title);
+		Debug.Log("BuyInApp of inappID: " + cible);
+		PluginScript.Instance.showBuyFeature(cible, title, desc, "Purchase: " + title);
 	}
 
 	public static string string_of_bool(bool b)

@@ -15,14 +15,15 @@ public class KillInApp : MonoBehaviour
 	}
 	void DoKill()
 	{
-		int version = PlayerPrefs.GetInt("has_killed_inapp", 0);
+		int version = 0;
+		version = PlayerPrefs.GetInt("has_killed_inapp", 0);
 		if(version != 0) return;
 
 		int i = 0;
 		foreach(var level in Loader.I.levels) {
 
 			if(i == 0 || i == 1) {
-				i += 1;
+				i += 1;;
 				continue;
 			}
 
